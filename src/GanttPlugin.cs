@@ -1443,6 +1443,8 @@ namespace GanttPlugin
         /// <param name="AItemIndex" type="int"></param>
         string GetSelectedItemByIndex(int AItemIndex);
 
+        void SortTasksBy(int ACondition);
+
         /// <summary>
         /// Sort resources
         /// </summary>

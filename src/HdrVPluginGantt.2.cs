@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using BaseDefinitionsCore;
 using RemObjects.Hydra;
 using System.Windows.Forms;
 using RemObjects.Hydra.CrossPlatform;
@@ -8,15 +7,6 @@ using System.Collections.Generic;
 
 using KS.Gantt;
 using KS.Gantt.Calendars;
-using KS.Gantt.Constraints;
-using KS.Gantt.Utilities;
-using KS.Gantt.Print;
-using KS.Gantt.Undo;
-using KS.Gantt.Rendering;
-using KS.Gantt.Serializer.MPP;
-using KS.Gantt.Serializer.MPX;
-using KS.Gantt.Scheduling;
-using KS.Gantt.Events;
 
 namespace GanttPlugin
 {
