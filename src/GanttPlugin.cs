@@ -42,6 +42,7 @@ namespace GanttPlugin
             this.GanttDMoney = new Gantt();
             this.GanttDGMoney = new GanttDataGrid();
             this.panelSplitter = new Panel();
+            this.labelDiagramWarning = new Label();
             this.pbGanttPicture = new PictureBox();
             this.GanttPrintDialog = new PrintDialog();
             this.printGanttDocument = new PrintDocument();
@@ -204,6 +205,18 @@ namespace GanttPlugin
             this.panelSplitter.MouseMove += new MouseEventHandler(this.panelSplitter_MouseMove);
             this.panelSplitter.Resize += new EventHandler(this.panelSplitter_Resize);
             // 
+            // labelDiagramWarning
+            // 
+            this.labelDiagramWarning.BackColor = SystemColors.Info;
+            this.labelDiagramWarning.Dock = DockStyle.Top;
+            this.labelDiagramWarning.ForeColor = SystemColors.InfoText;
+            this.labelDiagramWarning.Location = new Point(0, 20);
+            this.labelDiagramWarning.Name = "labelDiagramWarning";
+            this.labelDiagramWarning.Size = new Size(677, 20);
+            this.labelDiagramWarning.TabIndex = 5;
+            this.labelDiagramWarning.TextAlign = ContentAlignment.MiddleLeft;
+            this.labelDiagramWarning.Visible = false;
+            // 
             // pbGanttPicture
             // 
             this.pbGanttPicture.Dock = DockStyle.Fill;
@@ -255,6 +268,7 @@ namespace GanttPlugin
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.Controls.Add(this.panelGantt);
+            this.Controls.Add(this.labelDiagramWarning);
             this.Controls.Add(this.panelFilterText);
             this.Name = "HdrVPluginGantt";
             this.Size = new Size(677, 296);
@@ -439,7 +453,7 @@ namespace GanttPlugin
             switch(this.Condition)
             {
                 case 0: /* Sort by Name */
-                    return Resource2.Text.CompareTo(Resource1.Text);
+                    return Resource1.Text.CompareTo(Resource2.Text);
                 // Visible resources come before hidden ones. Ties return 0, so the order within
                 // each group depends on the sort algorithm.
                 case 1: /* Sort Visible tasks to up */

@@ -189,6 +189,8 @@ namespace GanttPlugin
 
         public void SetDiagramWarningMessage(string AText, bool AVisible)
         {
+            labelDiagramWarning.Text = AText;
+            labelDiagramWarning.Visible = AVisible;
             UpdateSplitterPanels();
         }
 

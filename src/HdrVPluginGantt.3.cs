@@ -129,7 +129,10 @@ namespace GanttPlugin
 
         public void SetSplitterImage(int AhBitmap, bool Transparent)
         {
-            
+            var bm = Image.FromHbitmap(new IntPtr(AhBitmap));
+            if (Transparent)
+                bm.MakeTransparent();
+            panelSplitter.BackgroundImage = bm;
         }
         #endregion
 
@@ -756,7 +759,7 @@ namespace GanttPlugin
         public void SetTaskPercentDone(string AKey, double ANewPercent)
         {
             GanttItem item = GetItemByID(GanttD, AKey);
-            GanttItem item1 = GetItemByID(GanttD, AKey);
+            GanttItem item1 = GetItemByID(GanttDMoney, AKey);
             if (item != null && item1!=null)
             {
                 if (item is TaskItem && item1 is TaskItem)

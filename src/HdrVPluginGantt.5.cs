@@ -213,23 +213,21 @@ namespace GanttPlugin
         /// </summary>
         private int GetTimeInterval(DateTime AStart, DateTime AEnd)
         {
-            // The differences are taken as start minus end, so a start earlier than the end gives
-            // a negative or zero value here.
-            if ((AStart.Year - AEnd.Year) > 1)
+            if ((AEnd.Year - AStart.Year) > 1)
                 return 5;
-            if ((AStart.Year - AEnd.Year) == 1)
+            if ((AEnd.Year - AStart.Year) == 1)
                 return 4;
-            if ((AStart.Month - AEnd.Month) == 3)
+            if ((AEnd.Month - AStart.Month) == 3)
                 return 3;
-            if ((AStart.Month - AEnd.Month) == 1)
+            if ((AEnd.Month - AStart.Month) == 1)
                 return 2;
-            if ((AStart.Month - AEnd.Month) > 0)
+            if ((AEnd.Month - AStart.Month) > 0)
                 return 6;
-            if ((AStart.Day - AEnd.Day) == 7)
+            if ((AEnd.Day - AStart.Day) == 7)
                 return 1;
-            if ((AStart.Day - AEnd.Day) == 1)
+            if ((AEnd.Day - AStart.Day) == 1)
                 return 0;
-            if ((AStart.Day - AEnd.Day) > 0)
+            if ((AEnd.Day - AStart.Day) > 0)
                 return 7;
             return 8;
         }

@@ -52,6 +52,7 @@ namespace GanttPlugin
         private Panel panelFilterText;
         private Panel panelGantt;
         private Panel panelSplitter;
+        private Label labelDiagramWarning;
         private ImageList imList;
         private Gantt GanttDMoney;
         private GanttDataGrid GanttDGMoney;
@@ -260,7 +261,7 @@ namespace GanttPlugin
             FT.StartDateRule = DateRules.StartDateFlexible;
             
             // The task is added at top level first and only then attached to a parent group.
-            // AutoMoveItems repositions items inside the SuspendLayout/ResumeItemLayout pair, so
+            // AutoMoveItems repositions items inside the SuspendItemLayout/ResumeItemLayout pair, so
             // the layout is redrawn once.
             AGanttD.AddTask(FT);
             if (FG != null)
@@ -268,14 +269,14 @@ namespace GanttPlugin
                 if (FG is GroupItem)
                 {
                     GroupItem parentGroup = FG as GroupItem;
-                    AGanttD.SuspendLayout();
+                    AGanttD.SuspendItemLayout();
                     parentGroup.AddChild(FT);
                     AGanttD.AutoMoveItems();
                     AGanttD.ResumeItemLayout();
                 }
                 else
                 {
-                    AGanttD.SuspendLayout();
+                    AGanttD.SuspendItemLayout();
                     // A parent that is still a plain task is replaced by a group carrying its
                     // properties, including "ind", so later lookups by the parent key return the
                     // group.
