@@ -78,12 +78,17 @@ namespace GanttPlugin
             this.GanttD.ItemsMoved += new EventHandler(this.GanttD_ItemsMoved);
             this.GanttD.BeforeResizingItems += new Gantt.BeforeResizingItemsEventHandler(this.GanttD_BeforeResizingItems);
             this.GanttD.ItemsResized += new EventHandler(this.GanttD_ItemsResized);
+            this.GanttD.ItemClick += new Gantt.ItemClickEventHandler(this.GanttD_ItemClick);
+            this.GanttD.ItemSelected += new Gantt.ItemSelectedEventHandler(this.GanttD_ItemSelected);
+            this.GanttD.SelectionChanged += new Gantt.SelectionChangedEventHandler(this.GanttD_SelectionChanged);
+            this.GanttD.AfterDrawItem += new Gantt.AfterDrawItemEventHandler(this.GanttD_AfterDrawItem);
             this.GanttD.Click += new EventHandler(this.GanttD_Click);
             this.GanttD.DoubleClick += new EventHandler(this.GanttD_DoubleClick);
             this.GanttD.KeyDown += new KeyEventHandler(this.GanttD_KeyDown);
             this.GanttD.MouseClick += new MouseEventHandler(this.GanttD_MouseClick);
             this.GanttD.MouseDown += new MouseEventHandler(this.GanttD_MouseDown);
             this.GanttD.MouseUp += new MouseEventHandler(this.GanttD_MouseUp);
+            this.GanttD.Paint += new PaintEventHandler(this.GanttD_Paint);
             // 
             // imList
             // 
@@ -167,9 +172,13 @@ namespace GanttPlugin
             this.GanttDMoney.ItemsMoved += new EventHandler(this.GanttDMoney_ItemsMoved);
             this.GanttDMoney.BeforeResizingItems += new Gantt.BeforeResizingItemsEventHandler(this.GanttD_BeforeResizingItems);
             this.GanttDMoney.ItemsResized += new EventHandler(this.GanttDMoney_ItemsResized);
+            this.GanttDMoney.ItemClick += new Gantt.ItemClickEventHandler(this.GanttDMoney_ItemClick);
+            this.GanttDMoney.ItemSelected += new Gantt.ItemSelectedEventHandler(this.GanttDMoney_ItemSelected);
+            this.GanttDMoney.SelectionChanged += new Gantt.SelectionChangedEventHandler(this.GanttDMoney_SelectionChanged);
             this.GanttDMoney.DoubleClick += new EventHandler(this.GanttDMoney_DoubleClick);
             this.GanttDMoney.KeyDown += new KeyEventHandler(this.GanttDMoney_KeyDown);
             this.GanttDMoney.MouseUp += new MouseEventHandler(this.GanttD_MouseUp);
+            this.GanttDMoney.Paint += new PaintEventHandler(this.GanttDMoney_Paint);
             // 
             // GanttDGMoney
             // 
