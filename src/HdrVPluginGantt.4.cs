@@ -206,11 +206,11 @@ namespace GanttPlugin
             
             GanttItem AGI = null;
             int AGINum = 0;
-            // This finds the first task that both starts and ends on or before the current end
-            // date.
+            // This finds the first task that starts on or before the current end date but ends
+            // after it.
             for (int i = 0; i < AGanttD.Tasks.Count - 1; i++)
             {
-                if (AGanttD.Tasks[i].StartDate <= AGanttD.EndDate && AGanttD.Tasks[i].EndDate <= AGanttD.EndDate)
+                if (AGanttD.Tasks[i].StartDate <= AGanttD.EndDate && AGanttD.Tasks[i].EndDate > AGanttD.EndDate)
                 {
                     AGI = AGanttD.Tasks[i];
                     AGINum = i;

@@ -140,7 +140,7 @@ namespace KS.Gantt
             get { return m_ScrollOffsetY; }
             set
             {
-                int lMin = Math.Min(0, Height - HeaderManager.Height - TotalHeight());
+                int lMin = Math.Min(0, Height - TotalHeight());
                 m_ScrollOffsetY = Math.Max(lMin, Math.Min(0, value));
                 OnDataChanged();
             }
@@ -331,11 +331,11 @@ namespace KS.Gantt
         }
 
         /// <summary>
-        /// Height of all rows, without the header.
+        /// Height of the header and all rows.
         /// </summary>
         public int TotalHeight()
         {
-            return GetRows().Count * RowHeight;
+            return HeaderManager.Height + GetRows().Count * RowHeight;
         }
 
         /// <summary>
