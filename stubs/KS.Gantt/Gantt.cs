@@ -177,7 +177,6 @@ namespace KS.Gantt
             m_Tasks.Clear();
             m_Groups.Clear();
             m_Resources.Clear();
-            m_SelectedItems.Clear();
             ResumeItemLayout();
         }
 
@@ -358,31 +357,41 @@ namespace KS.Gantt
             }
             else
             {
+                Dictionary<GanttItem, int> lRanks = new Dictionary<GanttItem, int>();
+                for (int i = 0; i < m_Tasks.Count; i++)
+                    lRanks[m_Tasks[i]] = i;
                 IEnumerable<GanttItem> lRoots = m_Tasks.Where(t => t.ParentItem == null).Cast<GanttItem>()
                     .Concat(m_Groups.Where(g => g.ParentItem == null));
-                foreach (GanttItem lRoot in lRoots.OrderBy(RowRank).ToList())
-                    AddRows(lRows, lRoot);
+                foreach (GanttItem lRoot in lRoots.OrderBy(r => RowRank(r, lRanks)).ToList())
+                    AddRows(lRows, lRoot, lRanks);
             }
             return lRows;
         }
 
-        private void AddRows(List<GanttItem> ARows, GanttItem AItem)
+        private void AddRows(List<GanttItem> ARows, GanttItem AItem, Dictionary<GanttItem, int> ARanks)
         {
             if (!AItem.Visible)
                 return;
             ARows.Add(AItem);
             GroupItem lGroup = AItem as GroupItem;
             if (lGroup != null && lGroup.IsExpanded)
-                foreach (GanttItem lChild in lGroup.ChildItems.OrderBy(RowRank).ToList())
-                    AddRows(ARows, lChild);
+                foreach (GanttItem lChild in lGroup.ChildItems.OrderBy(c => RowRank(c, ARanks)).ToList())
+                    AddRows(ARows, lChild, ARanks);
         }
 
-        private int RowRank(GanttItem AItem)
+        /// <summary>
+        /// A task's place in Tasks; a group's is that of its first task.
+        /// </summary>
+        private static int RowRank(GanttItem AItem, Dictionary<GanttItem, int> ARanks)
         {
-            GroupItem lGroup = AItem as GroupItem;
-            if (lGroup == null)
-                return m_Tasks.IndexOf((TaskItem)AItem);
-            return lGroup.ChildItems.Select(RowRank).Where(r => r >= 0).DefaultIfEmpty(int.MaxValue).Min();
+            int lRank;
+            if (!ARanks.TryGetValue(AItem, out lRank))
+            {
+                GroupItem lGroup = AItem as GroupItem;
+                lRank = lGroup == null ? int.MaxValue : lGroup.ChildItems.Select(c => RowRank(c, ARanks)).DefaultIfEmpty(int.MaxValue).Min();
+                ARanks[AItem] = lRank;
+            }
+            return lRank;
         }
 
         internal void OnItemRemoved(GanttItem AItem)

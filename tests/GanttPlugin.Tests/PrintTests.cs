@@ -133,5 +133,31 @@ namespace GanttPlugin.Tests
             Assert.Equal(0, PrintFromPreview(false));
             Assert.Single(Events.Events.FindAll(e => e.StartsWith("OnPrint")));
         }
+    
+        [Fact]
+        public void PageSetupChosenInDialogReachesDocument()
+        {
+            Timer lAnswer = new Timer { Interval = 300 };
+            lAnswer.Tick += delegate
+            {
+                lAnswer.Stop();
+                Form lDialog = Application.OpenForms.Cast<Form>().Last();
+                Descendants(lDialog).OfType<RadioButton>().First(r => r.Text.Contains("andscape")).Checked = true;
+                lDialog.AcceptButton.PerformClick();
+            };
+            lAnswer.Start();
+            Gantt.ShowSetupPageSettings();
+            Assert.True(Document.DefaultPageSettings.Landscape);
+        }
+
+        private static IEnumerable<Control> Descendants(Control AParent)
+        {
+            foreach (Control lChild in AParent.Controls)
+            {
+                yield return lChild;
+                foreach (Control lGrandChild in Descendants(lChild))
+                    yield return lGrandChild;
+            }
+        }
     }
 }
