@@ -1466,6 +1466,10 @@ namespace GanttPlugin
         /// <param name="AItemIndex" type="int"></param>
         string GetSelectedItemByIndex(int AItemIndex);
 
+        /// <summary>
+        /// Sort tasks
+        /// </summary>
+        /// <param name="ACondition" type="int"></param>
         void SortTasksBy(int ACondition);
 
         /// <summary>
