@@ -606,7 +606,7 @@ namespace KS.Gantt
         {
             if (APoint.Y < HeaderManager.Height)
                 return null;
-            foreach (GanttItem lItem in LayoutRows())
+            foreach (GanttItem lItem in GetRows())
             {
                 Rectangle r = lItem.Bounds;
                 r.Inflate(2, 2);
