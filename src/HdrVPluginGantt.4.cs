@@ -208,7 +208,7 @@ namespace GanttPlugin
             int AGINum = 0;
             // This finds the first task that starts on or before the current end date but ends
             // after it.
-            for (int i = 0; i < AGanttD.Tasks.Count - 1; i++)
+            for (int i = 0; i < AGanttD.Tasks.Count; i++)
             {
                 if (AGanttD.Tasks[i].StartDate <= AGanttD.EndDate && AGanttD.Tasks[i].EndDate > AGanttD.EndDate)
                 {
@@ -274,7 +274,7 @@ namespace GanttPlugin
                         m_YNextDGPage = AGanttDG.ScrollOffsetY - m_PrintedAreaHeight;
                         AGanttDG.ScrollOffsetY -= m_PrintedAreaHeight;
                         m_AllPrintedDGArea += m_PrintedAreaHeight;
-                        AGanttDG.Width = AGanttDG.Width + AGanttD.Width;
+                        if (!m_DGPrinting) AGanttDG.Width = AGanttDG.Width + AGanttD.Width;
                     }
                     // This is the first table page. It resets to the top-left, and makes both
                     // controls taller than the page by the header height plus 100 so a full page

@@ -96,6 +96,25 @@ namespace GanttPlugin.Tests
             Assert.Equal(lEnd, lEndAfter);
         }
 
+        [Fact]
+        public void TimelinePagesFollowTheLastTask()
+        {
+            AddTasks(3);
+            Gantt.AddTask("Long", Day0 + 2, Day0 + 30, "9", "", "");
+            Gantt.SetPrintParams(false, false, 100, Day0, Day0 + 5, "", true, false, true, "Project X", "", "", false);
+            Assert.Equal(2, Print().Length);
+        }
+
+        [Fact]
+        public void TablePagesGoOnToTheColumnsRightOfThePage()
+        {
+            AddTasks(80);
+            for (int i = 0; i < 8; i++)
+                Gantt.AddColumn("Note" + i, "Note", 0);
+            Gantt.SetPrintParams(true, true, 100, 0, 0, "", true, false, false, "", "", "", false);
+            Assert.Equal(5, Print().Length);
+        }
+
         /// <summary>
         /// Opens the preview and, from it, prints again: the plug-in asks with its print dialog,
         /// which this accepts or cancels. Returns how many pages that second job printed.
