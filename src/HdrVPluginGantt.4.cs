@@ -43,8 +43,8 @@ namespace GanttPlugin
                         // area.
                         Rectangle ARect = new Rectangle(AGanttDG.TaskIndent + (AGanttDG.ScrollOffsetX - m_XNextDGPage), 0, 
                             ABitmap.Width - AGanttDG.TaskIndent - (AGanttDG.ScrollOffsetX - m_XNextDGPage), ABitmap.Height);
-                        // The full-size bitmap is not returned here; only the cropped clone is.
-                        return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
+                        // The full-size bitmap is disposed here; only the cropped clone is returned.
+                        using (ABitmap) return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
                     }
                     else
                     {
@@ -79,7 +79,7 @@ namespace GanttPlugin
                 // was recorded. Only the body rows left for this page remain.
                 Rectangle ARect = new Rectangle(0, AGanttD.HeaderManager.Height + (AGanttD.ScrollOffsetY - m_YNextDGPage), 
                         ABitmap.Width, ABitmap.Height - AGanttD.HeaderManager.Height - (AGanttD.ScrollOffsetY - m_YNextDGPage));
-                return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
+                using (ABitmap) return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
             }
             else
             {
@@ -99,7 +99,7 @@ namespace GanttPlugin
                     // and body columns stay aligned.
                     Rectangle ARect = new Rectangle(AGanttDG.TaskIndent + (AGanttDG.ScrollOffsetX - m_XNextDGPage), AGanttD.HeaderManager.Height + lOffset, 
                         ABitmap.Width - AGanttDG.TaskIndent - (AGanttDG.ScrollOffsetX - m_XNextDGPage), ABitmap.Height - AGanttD.HeaderManager.Height - lOffset);
-                    return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
+                    using (ABitmap) return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
                 }
                 else
                 {
@@ -110,7 +110,7 @@ namespace GanttPlugin
                     else ABitmap = new Bitmap(APrintArea.Width, Math.Min(APrintArea.Height + AGanttD.HeaderManager.Height, m_TotalHeight + AGanttD.HeaderManager.Height));
                     AGanttDG.DrawToBitmap(ABitmap, new Rectangle(0, 0, ABitmap.Width, ABitmap.Height));
                     Rectangle ARect = new Rectangle(0, AGanttD.HeaderManager.Height + lOffset, ABitmap.Width, ABitmap.Height - AGanttD.HeaderManager.Height - lOffset);
-                    return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
+                    using (ABitmap) return (Bitmap)ABitmap.Clone(ARect, System.Drawing.Imaging.PixelFormat.Undefined);
                 }
             }
         }
@@ -427,6 +427,7 @@ namespace GanttPlugin
                 e.Graphics.FillRectangle(Brushes.White, new Rectangle(APrintArea.Left, APrintArea.Top, 
                     ABitmap.Width * m_PrintParams.Scale / 100, ABitmap.Height * m_PrintParams.Scale / 100));
                 e.Graphics.DrawImage(ABitmap, new Rectangle(APrintArea.X, APrintArea.Y, ABitmap.Width * m_PrintParams.Scale / 100, ABitmap.Height * m_PrintParams.Scale / 100), new Rectangle(0, 0, ABitmap.Width, ABitmap.Height), GraphicsUnit.Pixel);
+                ABitmap.Dispose();
                 // The whole view fits on a single page, so no further pages follow.
                 return false;
             }
@@ -443,6 +444,7 @@ namespace GanttPlugin
                             e.Graphics.DrawImage(ABitMap, new Rectangle(APrintArea.X, APrintArea.Y, ABitMap.Width * m_PrintParams.Scale / 100, ABitMap.Height * m_PrintParams.Scale / 100), new Rectangle(0, 0, ABitMap.Width, ABitMap.Height), GraphicsUnit.Pixel);
                         APrintArea.Y += ABitMap.Height * m_PrintParams.Scale / 100;
                         APrintArea.Height -= ABitMap.Height * m_PrintParams.Scale / 100;
+                        ABitMap.Dispose();
                     }
                     ABitMap = GetPrintMainArea(ACurrentPageIndex, APrintArea);
                     if (ABitMap != null)
@@ -454,6 +456,7 @@ namespace GanttPlugin
                             ABitMap.Width * m_PrintParams.Scale / 100, ABitMap.Height * m_PrintParams.Scale / 100), new Rectangle(0, 0, ABitMap.Width, ABitMap.Height), GraphicsUnit.Pixel);
                         m_PrintedAreaHeight = ABitMap.Height;
                         m_PrintedAreaWidth = ABitMap.Width;
+                        ABitMap.Dispose();
                         // The next step uses the area without the header shift, since header lines
                         // appear only on page 0.
                         return NextGanttPage(ACurrentPageIndex, GetPrintArea(ARect));
@@ -470,6 +473,7 @@ namespace GanttPlugin
                             e.Graphics.DrawImage(ABitMap, new Rectangle(APrintArea.X, APrintArea.Y, ABitMap.Width * m_PrintParams.Scale / 100, ABitMap.Height * m_PrintParams.Scale / 100), new Rectangle(0, 0, ABitMap.Width, ABitMap.Height), GraphicsUnit.Pixel);
                         m_PrintedAreaHeight = ABitMap.Height;
                         m_PrintedAreaWidth = ABitMap.Width;
+                        ABitMap.Dispose();
                         return NextGanttPage(ACurrentPageIndex, GetPrintArea(ARect));
                     }
                 }
@@ -514,6 +518,7 @@ namespace GanttPlugin
             // for printing, so the screen does not flicker.
             Bitmap ABitmap = new Bitmap(panelGantt.Width, panelGantt.Height);
             panelGantt.DrawToBitmap(ABitmap, new Rectangle(0, 0, ABitmap.Width, ABitmap.Height));
+            if (pbGanttPicture.BackgroundImage != null) pbGanttPicture.BackgroundImage.Dispose();
             pbGanttPicture.BackgroundImage = ABitmap;
             pbGanttPicture.Visible = true;
             pbGanttPicture.BringToFront();
