@@ -44,10 +44,11 @@ namespace GanttPlugin
         }
         private void panelGantt_Resize(object sender, EventArgs e)
         {
-            // The splitter always spans the full panel height. A height change raises the
-            // splitter's Resize, which lays out both pairs again.
+            // The splitter always spans the full panel height, and both pairs are laid out again
+            // for the new size, a change of width alone included.
             panelSplitter.Top = 0;
             panelSplitter.Height = panelGantt.Height;
+            UpdateSplitterPanels();
 
         }
 

@@ -57,6 +57,14 @@ namespace GanttPlugin.Tests
             Assert.Equal(lSplitter.Left, Grid.Width);
             Assert.Equal(lSplitter.Right, Chart.Left);
         }
+
+        [Fact]
+        public void WiderHostWidensChart()
+        {
+            Host.Width += 1;
+            Application.DoEvents();
+            Assert.Equal(Field<Panel>("panelGantt").Width, Chart.Right);
+        }
     }
 
     public class TaskTests : PluginTestBase
