@@ -48,7 +48,7 @@ namespace GanttPlugin
         {
             KS.Gantt.GanttItem lGanttItem = GetItemByID(GanttD, AKey);
             if (lGanttItem != null)
-                if (lGanttItem.ParentItem != null)
+                if (lGanttItem.ParentItem != null && (lGanttItem.ParentItem as KS.Gantt.BaseItemTextProperties).GetProperty("ind") != null)
                     return (lGanttItem.ParentItem as KS.Gantt.BaseItemTextProperties).GetProperty("ind").ToString();
 
             return "";

@@ -349,7 +349,7 @@ namespace GanttPlugin
 
         private void GanttD_ItemClick(object sender, GanttItemMouseEventArgs e)
         {
-            if(e.Item!=null)
+            if(e.Item!=null && e.Item.GetProperty("ind") != null)
             {
                 if (e.Mouse.Button == System.Windows.Forms.MouseButtons.Right)
                 {
@@ -361,7 +361,7 @@ namespace GanttPlugin
 
         private void GanttDMoney_ItemClick(object sender, GanttItemMouseEventArgs e)
         {
-            if (e.Item != null)
+            if (e.Item != null && e.Item.GetProperty("ind") != null)
             {
                 if (e.Mouse.Button == System.Windows.Forms.MouseButtons.Right)
                 {

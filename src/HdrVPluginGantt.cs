@@ -480,7 +480,7 @@ namespace GanttPlugin
         {
             var Task = GetItemByID( GanttD, AKey);
             var Money = GetItemByID( GanttDMoney, AKey);
-            if (Task != null)
+            if ((Task != null) && (Money != null))
             {
                 Task.FormatStyle.ForegroundStyle.Color = ColorTranslator.FromWin32(ABackColor);
                 Task.FormatStyle.BackgroundStyle.Color = ColorTranslator.FromWin32(ABackColor);

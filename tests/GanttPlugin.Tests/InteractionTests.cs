@@ -198,6 +198,13 @@ namespace GanttPlugin.Tests
             Assert.Equal(new[] { "OnPopupMenuGanntItem(True,4)", "OnDiagramTaskSelected(4)", "OnDiagramSelectionChanged()" },
                 Events.Events.FindAll(e => !e.StartsWith("OnDateTime")));
             Assert.Equal("4", MoneyChart.SelectedItems[0].GetProperty("ind"));
+            Gantt.AddTask("Note", Day0, Day0 + 1, null, "", "");
+            foreach (Gantt lChart in new[] { Chart, MoneyChart })
+            {
+                lBar = lChart.Tasks[lChart.Tasks.Count - 1].Bounds;
+                Raise(lChart, "OnMouseDown", Mouse(new Point(lBar.Left + 3, lBar.Top + 3), MouseButtons.Right));
+            }
+            Assert.Single(Events.Events.FindAll(e => e.StartsWith("OnPopupMenu")));
         }
 
         [Fact]
