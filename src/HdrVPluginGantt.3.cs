@@ -169,7 +169,7 @@ namespace GanttPlugin
             else
                 col = AGanttDG.ResourceColumns;
             // An out-of-range column index falls back to the first column.
-            if (!(column >= 0 && column <= AGanttDG.TaskColumns.Count))
+            if (!(column >= 0 && column < col.Count))
             {
                 column = 0;
             }
