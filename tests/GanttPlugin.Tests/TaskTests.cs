@@ -85,6 +85,18 @@ namespace GanttPlugin.Tests
         }
 
         [Fact]
+        public void SubtaskKeepsTheUpdateOpen()
+        {
+            Gantt.BeginUpdate();
+            Gantt.AddTask("Build", Day0, Day0 + 4, "2", "r2", "");
+            Gantt.AddTask("Frame", Day0, Day0 + 2, "4", "r4", "2");
+            Gantt.AddTask("Review", Day0 + 4, Day0 + 6, "3", "r3", "");
+            Assert.Equal(Rectangle.Empty, Plugin.GetItemByID(Chart, "3").Bounds);
+            Gantt.EndUpdate();
+            Assert.NotEqual(Rectangle.Empty, Plugin.GetItemByID(Chart, "3").Bounds);
+        }
+
+        [Fact]
         public void DeleteByKeyAndByRecordIdInBothCharts()
         {
             AddPlan();
