@@ -109,7 +109,7 @@ namespace GanttPlugin
             this.GanttDG.Text = "ganttDG";
             this.GanttDG.BeforeEdit += new GanttDataGrid.BeforeEditEventHandler(this.GanttDG_BeforeEdit);
             this.GanttDG.UpdatingItem += new GanttDataGrid.UpdatingItemEventHandler(this.GanttDG_UpdatingItem);
-            this.GanttDG.ItemUpdated += new GanttDataGrid.ItemUpdatedEventHandler(this.ganttDG_ItemUpdated);
+            this.GanttDG.ItemUpdated += new GanttDataGrid.ItemUpdatedEventHandler(this.GanttDG_ItemUpdated);
             this.GanttDG.SelectedRowIndexChanged += new EventHandler(this.GanttDG_SelectedRowIndexChanged);
             this.GanttDG.Click += new EventHandler(this.GanttDG_Click);
             this.GanttDG.KeyDown += new KeyEventHandler(this.GanttDG_KeyDown);
@@ -127,7 +127,7 @@ namespace GanttPlugin
             this.tbFindText.TabIndex = 1;
             this.tbFindText.Text = "Поиск";
             this.tbFindText.WordWrap = false;
-            this.tbFindText.TextChanged += new EventHandler(this.textBox1_TextChanged);
+            this.tbFindText.TextChanged += new EventHandler(this.tbFindText_TextChanged);
             this.tbFindText.Enter += new EventHandler(this.tbFindText_Enter);
             this.tbFindText.KeyDown += new KeyEventHandler(this.tbFindText_KeyDown);
             this.tbFindText.KeyPress += new KeyPressEventHandler(this.tbFindText_KeyPress);
@@ -260,7 +260,7 @@ namespace GanttPlugin
             this.GanttPrintPreviewDialog.Name = "GanttprintPreviewDialog";
             this.GanttPrintPreviewDialog.ShowIcon = false;
             this.GanttPrintPreviewDialog.Visible = false;
-            this.GanttPrintPreviewDialog.Load += new EventHandler(this.GantPtrintPreviewDialog_Load);
+            this.GanttPrintPreviewDialog.Load += new EventHandler(this.GanttPrintPreviewDialog_Load);
             // 
             // pageganttSetupDialog
             // 

@@ -13,27 +13,27 @@ namespace GanttPlugin
         {
             if (m_InterfaceEvents != null)
             {
-                int Button;
+                int MessageButton;
                 // The host gets its own button codes: left 0x1, right 0x2, middle 0x10. Any other
                 // button is reported as left.
                 switch (e.Button)
                 {
                     case System.Windows.Forms.MouseButtons.Left:
-                        Button = 0x1;
+                        MessageButton = 0x1;
                         break;
                     case System.Windows.Forms.MouseButtons.Right:
-                        Button = 0x2;
+                        MessageButton = 0x2;
                         break;
                     case System.Windows.Forms.MouseButtons.Middle:
-                        Button = 0x10;
+                        MessageButton = 0x10;
                         break;
                     default:
-                        Button = 0x1;
+                        MessageButton = 0x1;
                         break;
                 }
                 // Pointer coordinates are moved from the chart into plug-in coordinates by adding
                 // the offsets of the panel and of the chart.
-                m_InterfaceEvents.OnDiagramMouseUp(e.X + this.panelGantt.Left + this.GanttD.Left, e.Y + this.panelGantt.Top + this.GanttD.Top, Button);
+                m_InterfaceEvents.OnDiagramMouseUp(e.X + this.panelGantt.Left + this.GanttD.Left, e.Y + this.panelGantt.Top + this.GanttD.Top, MessageButton);
             }
         }
 
@@ -443,8 +443,8 @@ namespace GanttPlugin
                     // the border are skipped.
                     if (r.Width > 0 && r.Height > 0)
                     {
-                        this.mBFS.BackgroundStyle.FillRectangle(e.Graphics, r);
-                        this.mBFS.BorderStyle.DrawBox(e.Graphics, e.Item.Bounds);
+                        this.m_DeadlinedStyle.BackgroundStyle.FillRectangle(e.Graphics, r);
+                        this.m_DeadlinedStyle.BorderStyle.DrawBox(e.Graphics, e.Item.Bounds);
                     }
                 }
             }

@@ -17,7 +17,7 @@ namespace GanttPlugin
     {
         private const string STR_GROUPOFCHILDS = "Дочерние задачи";
 
-        private BarFormatStyle mBFS;
+        private BarFormatStyle m_DeadlinedStyle;
         private IGanttInterfaceEvents m_InterfaceEvents;
         private TaskComp m_tc;
         private ResourceComp m_rc;
@@ -92,7 +92,7 @@ namespace GanttPlugin
             // Both diagram pairs get the same defaults so the views look alike when switched.
             SetGanttDefaults(GanttD, GanttDG);
             SetGanttDefaults(GanttDMoney, GanttDGMoney);
-            mBFS = new BarFormatStyle();
+            m_DeadlinedStyle = new BarFormatStyle();
         }
 
         public void Clear()
@@ -526,7 +526,7 @@ namespace GanttPlugin
                     }
         }
 
-        private void ganttDG_ItemUpdated(object sender, GanttItemEventArgs e)
+        private void GanttDG_ItemUpdated(object sender, GanttItemEventArgs e)
         {
             string FKC;
             if (m_InterfaceEvents != null)

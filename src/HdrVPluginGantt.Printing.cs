@@ -347,7 +347,7 @@ namespace GanttPlugin
                 if (m_PrintParams.ProjectNameText != null)
                 {
                     ASize = e.Graphics.MeasureString(m_PrintParams.ProjectNameText, new Font("verdana", 8, FontStyle.Regular));
-                    bool ADotsConverted = true;
+                    bool ADotsToAdd = true;
                     // Text that is too wide is shortened step by step. The first pass swaps the
                     // last character for "...", and each later pass cuts 4 characters and adds new
                     // dots, so "Project" becomes "Projec..." and then "Proje...". The shortened
@@ -355,9 +355,9 @@ namespace GanttPlugin
                     // runs.
                     while (ASize.Width > APrintArea.Width - 10 && m_PrintParams.ProjectNameText.Length > 2)
                     {
-                        if (ADotsConverted)
+                        if (ADotsToAdd)
                         {
-                            ADotsConverted = false;
+                            ADotsToAdd = false;
                             m_PrintParams.ProjectNameText = m_PrintParams.ProjectNameText.Substring(0, m_PrintParams.ProjectNameText.Length - 1) + "...";
                         }
                         else m_PrintParams.ProjectNameText = m_PrintParams.ProjectNameText.Substring(0, m_PrintParams.ProjectNameText.Length - 4) + "...";
@@ -374,13 +374,13 @@ namespace GanttPlugin
                 if(m_PrintParams.ProjectDescriptionText != null)
                 {
                     ASize = e.Graphics.MeasureString(m_PrintParams.ProjectDescriptionText, new Font("verdana", 8, FontStyle.Regular));
-                    bool ADotsConverted = true;
+                    bool ADotsToAdd = true;
                     while (ASize.Width > APrintArea.Width - 10 && m_PrintParams.ProjectDescriptionText.Length > 2)
                     {
-                        if (ADotsConverted)
+                        if (ADotsToAdd)
                         {
                             m_PrintParams.ProjectDescriptionText = m_PrintParams.ProjectDescriptionText.Substring(0, m_PrintParams.ProjectDescriptionText.Length - 1) + "...";
-                            ADotsConverted = false;
+                            ADotsToAdd = false;
                         }
                         else m_PrintParams.ProjectDescriptionText = m_PrintParams.ProjectDescriptionText.Substring(0, m_PrintParams.ProjectDescriptionText.Length - 4) + "...";
                         ASize = e.Graphics.MeasureString(m_PrintParams.ProjectDescriptionText, new Font("verdana", 8, FontStyle.Regular));
@@ -396,13 +396,13 @@ namespace GanttPlugin
                 if(m_PrintParams.ProjectOrganizationNameText != null)
                 {
                     ASize = e.Graphics.MeasureString(m_PrintParams.ProjectOrganizationNameText, new Font("verdana", 8, FontStyle.Regular));
-                    bool ADotsConverted = true;
+                    bool ADotsToAdd = true;
                     while (ASize.Width > APrintArea.Width - 10 && m_PrintParams.ProjectOrganizationNameText.Length > 2)
                     {
-                        if (ADotsConverted)
+                        if (ADotsToAdd)
                         {
                             m_PrintParams.ProjectOrganizationNameText = m_PrintParams.ProjectOrganizationNameText.Substring(0, m_PrintParams.ProjectOrganizationNameText.Length - 1) + "...";
-                            ADotsConverted = false;
+                            ADotsToAdd = false;
                         }
                         else m_PrintParams.ProjectOrganizationNameText = m_PrintParams.ProjectOrganizationNameText.Substring(0, m_PrintParams.ProjectOrganizationNameText.Length - 4) + "...";
                         ASize = e.Graphics.MeasureString(m_PrintParams.ProjectOrganizationNameText, new Font("verdana", 8, FontStyle.Regular));

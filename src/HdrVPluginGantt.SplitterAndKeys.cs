@@ -760,13 +760,13 @@ namespace GanttPlugin
         public void SetTaskPercentDone(string AKey, double ANewPercent)
         {
             GanttItem item = GetItemByID(GanttD, AKey);
-            GanttItem item1 = GetItemByID(GanttDMoney, AKey);
-            if (item != null && item1!=null)
+            GanttItem itemMoney = GetItemByID(GanttDMoney, AKey);
+            if (item != null && itemMoney!=null)
             {
-                if (item is TaskItem && item1 is TaskItem)
+                if (item is TaskItem && itemMoney is TaskItem)
                 {
                     (item as TaskItem).PercentDone = ANewPercent / 100;
-                    (item1 as TaskItem).PercentDone = ANewPercent / 100;
+                    (itemMoney as TaskItem).PercentDone = ANewPercent / 100;
                 }
             }
         }
@@ -787,7 +787,7 @@ namespace GanttPlugin
             tbFindText.Focus();
         }
 
-        private void GantPtrintPreviewDialog_Load(object sender, EventArgs e)
+        private void GanttPrintPreviewDialog_Load(object sender, EventArgs e)
         {
         }
         private void tbFindText_KeyPress(object sender, KeyPressEventArgs e)

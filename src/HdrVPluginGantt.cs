@@ -320,7 +320,7 @@ namespace GanttPlugin
         /// Host codes 0..4 are Active, Suspended, Completed, Waiting and AboutFinish, and any other
         /// value gives Active.
         /// </summary>
-        public void SetTaskStatus(string AKey, int AItemStatus)
+        public void SetTaskStatus(string AKey, int ATaskStatus)
         {
             var itemTask = GetItemByID( GanttD, AKey);
             var itemMoney = GetItemByID( GanttDMoney, AKey);
@@ -330,7 +330,7 @@ namespace GanttPlugin
                 {
                     var Task = itemTask as TaskItem;
                     var Money = itemMoney as TaskItem;
-                    switch (AItemStatus)
+                    switch (ATaskStatus)
                     {
                         case 0:
                             Task.Status = TaskItem.TaskStates.Active;
@@ -702,27 +702,27 @@ namespace GanttPlugin
         {
             if (m_InterfaceEvents != null)
             {
-                int MessgeButton;
+                int MessageButton;
                 switch (e.Button)
                 {
                     case MouseButtons.Left:
-                        MessgeButton = 1;
+                        MessageButton = 1;
                         break;
                     case MouseButtons.Right:
-                        MessgeButton = 2;
+                        MessageButton = 2;
                         break;
                     case MouseButtons.Middle:
-                        MessgeButton = 16;
+                        MessageButton = 16;
                         break;
                     default:
-                        MessgeButton = 1;
+                        MessageButton = 1;
                         break;
                 }
                 if (GanttD.Visible)
-                    m_InterfaceEvents.OnDataGridMouseUp(e.X + panelGantt.Left, e.Y + panelGantt.Top, MessgeButton,
+                    m_InterfaceEvents.OnDataGridMouseUp(e.X + panelGantt.Left, e.Y + panelGantt.Top, MessageButton,
                         e.Y <= GanttD.HeaderManager.Height);
                 else
-                    m_InterfaceEvents.OnDataGridMouseUp(e.X + panelGantt.Left, e.Y + panelGantt.Top, MessgeButton,
+                    m_InterfaceEvents.OnDataGridMouseUp(e.X + panelGantt.Left, e.Y + panelGantt.Top, MessageButton,
                         e.Y <= GanttDMoney.HeaderManager.Height);
             }
         }

@@ -127,7 +127,7 @@ namespace GanttPlugin
 			}
 		}
 
-		private void textBox1_TextChanged(object sender, EventArgs e)
+		private void tbFindText_TextChanged(object sender, EventArgs e)
 		{
 			// Raises the filter event only when a listener exists and text filtering is enabled.
 			// This lets programmatic text changes go through without notifying the host.
@@ -625,7 +625,7 @@ namespace GanttPlugin
 		{
 			// The value is a Win32 COLORREF integer, which stores the channels in 0x00BBGGRR
 			// order.
-			mBFS.BackgroundStyle.Color = ColorTranslator.FromWin32(ABackColor);
+			m_DeadlinedStyle.BackgroundStyle.Color = ColorTranslator.FromWin32(ABackColor);
 		}
 
 		public int GetResourceMoneyCount()
