@@ -30,9 +30,9 @@ namespace GanttPlugin
                 // Only tasks and groups are removed. Any other item kind stays in place, though
                 // AutoMoveItems still runs.
                 if (lGanttItem is KS.Gantt.TaskItem)
-                    ((System.Collections.ObjectModel.Collection<KS.Gantt.TaskItem>)AGantt.Tasks).Remove(lGanttItem as TaskItem);
+                    AGantt.Tasks.Remove(lGanttItem as TaskItem);
                 else if (lGanttItem is KS.Gantt.GroupItem)
-                    ((System.Collections.ObjectModel.Collection<KS.Gantt.GroupItem>)AGantt.Groups).Remove(lGanttItem as GroupItem);
+                    AGantt.Groups.Remove(lGanttItem as GroupItem);
 
                 AGantt.AutoMoveItems();
 
@@ -48,8 +48,8 @@ namespace GanttPlugin
         {
             KS.Gantt.GanttItem lGanttItem = GetItemByID(GanttD, AKey);
             if (lGanttItem != null)
-                if (lGanttItem.ParentItem != null && (lGanttItem.ParentItem as KS.Gantt.BaseItemTextProperties).GetProperty("ind") != null)
-                    return (lGanttItem.ParentItem as KS.Gantt.BaseItemTextProperties).GetProperty("ind").ToString();
+                if (lGanttItem.ParentItem != null && lGanttItem.ParentItem.GetProperty("ind") != null)
+                    return lGanttItem.ParentItem.GetProperty("ind").ToString();
 
             return "";
         }
@@ -67,7 +67,7 @@ namespace GanttPlugin
                 {
                     TaskItem lTaskItem = lGanttItem as TaskItem;
 
-                    if (((System.Collections.ObjectModel.Collection<KS.Gantt.TaskRelation>)lTaskItem.Dependencies).Count > 0)
+                    if (lTaskItem.Dependencies.Count > 0)
                     {
                         foreach (TaskRelation lTR in lTaskItem.Dependencies)
                         {
@@ -77,16 +77,16 @@ namespace GanttPlugin
                                 {
                                     // A related task without an "ind" property is passed over and
                                     // the scan continues.
-                                    if ((lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") != null)
-                                        return (lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") as string;
+                                    if (lTR.Task.GetProperty("ind") != null)
+                                        return lTR.Task.GetProperty("ind") as string;
                                 }
                             }
                         }
                     }
 
-                    foreach (TaskItem lTask in ((System.Collections.ObjectModel.Collection<KS.Gantt.TaskItem>)GanttD.Tasks))
+                    foreach (TaskItem lTask in GanttD.Tasks)
                     {
-                        if (((System.Collections.ObjectModel.Collection<KS.Gantt.TaskRelation>)lTask.Dependencies).Count > 0)
+                        if (lTask.Dependencies.Count > 0)
                         {
                             foreach (TaskRelation lTR in lTask.Dependencies)
                             {
@@ -94,8 +94,8 @@ namespace GanttPlugin
                                 {
                                     if (lTR.Task != null)
                                     {
-                                        if ((lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") != null)
-                                            return (lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") as string;
+                                        if (lTR.Task.GetProperty("ind") != null)
+                                            return lTR.Task.GetProperty("ind") as string;
                                     }
                                 }
                             }
@@ -119,7 +119,7 @@ namespace GanttPlugin
                 if (lGanttItem is KS.Gantt.TaskItem)
                 {
                     TaskItem lTaskItem = lGanttItem as TaskItem;
-                    if (((System.Collections.ObjectModel.Collection<KS.Gantt.TaskRelation>)lTaskItem.Dependencies).Count > 0)
+                    if (lTaskItem.Dependencies.Count > 0)
                     {
                         foreach (TaskRelation lTR in lTaskItem.Dependencies)
                         {
@@ -127,16 +127,16 @@ namespace GanttPlugin
                             {
                                 if (lTR.Task != null)
                                 {
-                                    if ((lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") != null)
-                                        return (lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") as string;
+                                    if (lTR.Task.GetProperty("ind") != null)
+                                        return lTR.Task.GetProperty("ind") as string;
                                 }
                             }
                         }
                     }
 
-                    foreach (TaskItem lTask in ((System.Collections.ObjectModel.Collection<KS.Gantt.TaskItem>)GanttD.Tasks))
+                    foreach (TaskItem lTask in GanttD.Tasks)
                     {
-                        if (((System.Collections.ObjectModel.Collection<KS.Gantt.TaskRelation>)lTask.Dependencies).Count > 0)
+                        if (lTask.Dependencies.Count > 0)
                         {
                             foreach (TaskRelation lTR in lTask.Dependencies)
                             {
@@ -144,8 +144,8 @@ namespace GanttPlugin
                                 {
                                     if (lTR.Task != null)
                                     {
-                                        if ((lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") != null)
-                                            return (lTR.Task as KS.Gantt.BaseItemTextProperties).GetProperty("ind") as string;
+                                        if (lTR.Task.GetProperty("ind") != null)
+                                            return lTR.Task.GetProperty("ind") as string;
                                     }
                                 }
                             }
@@ -202,10 +202,10 @@ namespace GanttPlugin
         {
             KS.Gantt.GanttItem lItem = null;
 
-            foreach (TaskItem lTask in ((System.Collections.ObjectModel.Collection<KS.Gantt.TaskItem>)AGantt.Tasks))
+            foreach (TaskItem lTask in AGantt.Tasks)
             {
-                if ((lTask as KS.Gantt.BaseItemTextProperties).GetProperty("recordid") != null)
-                    if (((lTask as KS.Gantt.BaseItemTextProperties).GetProperty("recordid") as string).Equals(ARecordID, StringComparison.OrdinalIgnoreCase))
+                if (lTask.GetProperty("recordid") != null)
+                    if ((lTask.GetProperty("recordid") as string).Equals(ARecordID, StringComparison.OrdinalIgnoreCase))
                     {
                         lItem = lTask;
                         break;
@@ -214,10 +214,10 @@ namespace GanttPlugin
 
             if (lItem == null)
             {
-                foreach (GroupItem lGroup in ((System.Collections.ObjectModel.Collection<KS.Gantt.GroupItem>)AGantt.Groups))
+                foreach (GroupItem lGroup in AGantt.Groups)
                 {
-                    if ((lGroup as KS.Gantt.BaseItemTextProperties).GetProperty("recordid") != null)
-                        if (((lGroup as KS.Gantt.BaseItemTextProperties).GetProperty("recordid") as string).Equals(ARecordID, StringComparison.OrdinalIgnoreCase))
+                    if (lGroup.GetProperty("recordid") != null)
+                        if ((lGroup.GetProperty("recordid") as string).Equals(ARecordID, StringComparison.OrdinalIgnoreCase))
                         {
                             lItem = lGroup;
                             break;
@@ -231,9 +231,9 @@ namespace GanttPlugin
                 AGantt.SuspendItemLayout();
 
                 if (lItem is KS.Gantt.TaskItem)
-                    ((System.Collections.ObjectModel.Collection<KS.Gantt.TaskItem>)AGantt.Tasks).Remove(lItem as TaskItem);
+                    AGantt.Tasks.Remove(lItem as TaskItem);
                 else if (lItem is KS.Gantt.GroupItem)
-                    ((System.Collections.ObjectModel.Collection<KS.Gantt.GroupItem>)AGantt.Groups).Remove(lItem as GroupItem);
+                    AGantt.Groups.Remove(lItem as GroupItem);
 
                 AGantt.AutoMoveItems();
 
@@ -248,9 +248,9 @@ namespace GanttPlugin
         /// </summary>
         public int FindCalendarByName(string ACalendarText)
         {
-            for (int lCalIndex = 0; lCalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count; lCalIndex++) 
+            for (int lCalIndex = 0; lCalIndex < GanttD.CalendarList.Count; lCalIndex++) 
             {
-                if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[lCalIndex].Text.ToString().Equals(ACalendarText, StringComparison.Ordinal))
+                if (GanttD.CalendarList[lCalIndex].Text.ToString().Equals(ACalendarText, StringComparison.Ordinal))
                 {
                     return lCalIndex;
                 }
@@ -284,10 +284,10 @@ namespace GanttPlugin
         /// </summary>
         public bool IsWorkDayInCalendar(int ACalIndex, int ADayOfWeek)
         {
-            if ((ACalIndex >= 0) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count))
+            if ((ACalIndex >= 0) && (ACalIndex < GanttD.CalendarList.Count))
             {
-                if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays != null)
-                    return ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays.IsWorkingDay(GetDayOfWeekFromInt(ADayOfWeek));
+                if (GanttD.CalendarList[ACalIndex].WorkingDays != null)
+                    return GanttD.CalendarList[ACalIndex].WorkingDays.IsWorkingDay(GetDayOfWeekFromInt(ADayOfWeek));
             }
 
             return false;
@@ -301,20 +301,20 @@ namespace GanttPlugin
         {
             WorkingHour lWWorkingHour;
 
-            if ((ACalIndex >= 0) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList).Count))
+            if ((ACalIndex >= 0) && (ACalIndex < AGanttD.CalendarList.Count))
             {
-                if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays != null)
+                if (AGanttD.CalendarList[ACalIndex].WorkingDays != null)
                 {
-                    ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays.SetWorkingDay(GetDayOfWeekFromInt(ADayOfWeek), AIs);
+                    AGanttD.CalendarList[ACalIndex].WorkingDays.SetWorkingDay(GetDayOfWeekFromInt(ADayOfWeek), AIs);
 
                     // If SetWorkingDay alone left the day non-working (IsWorkingDay still false),
                     // a full 0 to 24 span is added so the flag takes effect. When AIs is false, no
                     // hours are touched.
                     if (AIs)
-                        if (!((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays.IsWorkingDay(GetDayOfWeekFromInt(ADayOfWeek)))
+                        if (!AGanttD.CalendarList[ACalIndex].WorkingDays.IsWorkingDay(GetDayOfWeekFromInt(ADayOfWeek)))
                         {
                             lWWorkingHour = new WorkingHour(0, 24);
-                            ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays.AddWorkingHour(GetDayOfWeekFromInt(ADayOfWeek), lWWorkingHour);
+                            AGanttD.CalendarList[ACalIndex].WorkingDays.AddWorkingHour(GetDayOfWeekFromInt(ADayOfWeek), lWWorkingHour);
                         }
 
                     return true;
@@ -353,11 +353,11 @@ namespace GanttPlugin
         /// </summary>
         public int GetWorkingHourListCount(int ACalIndex, int ADayOfWeek)
         {
-            if ((ACalIndex >= 0) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count))
+            if ((ACalIndex >= 0) && (ACalIndex < GanttD.CalendarList.Count))
             {
-                if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays != null)
+                if (GanttD.CalendarList[ACalIndex].WorkingDays != null)
                 {
-                    return ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))).Count;
+                    return GanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Count;
                 }
             }
 
@@ -370,14 +370,14 @@ namespace GanttPlugin
         /// </summary>
         public bool GetWorkingHourInDayOfCalendar(int ACalIndex, int ADayOfWeek, int AHourItem, out double AStartHour, out double AEndHour)
         {
-            if ((ACalIndex >= 0) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count))
+            if ((ACalIndex >= 0) && (ACalIndex < GanttD.CalendarList.Count))
             {
-                if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays != null)
+                if (GanttD.CalendarList[ACalIndex].WorkingDays != null)
                 {
-                    if ((AHourItem >= 0) && (AHourItem < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))).Count))
+                    if ((AHourItem >= 0) && (AHourItem < GanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Count))
                     {
-                        AStartHour = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)))[AHourItem].StartHour;
-                        AEndHour = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)))[AHourItem].EndHour;
+                        AStartHour = GanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))[AHourItem].StartHour;
+                        AEndHour = GanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))[AHourItem].EndHour;
                         return true;
                     }
                 }
@@ -397,9 +397,9 @@ namespace GanttPlugin
         {
             WorkingHour lWWorkingHour;
 
-            if ((ACalIndex >= 0) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList).Count))
+            if ((ACalIndex >= 0) && (ACalIndex < AGanttD.CalendarList.Count))
             {
-                if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays != null)
+                if (AGanttD.CalendarList[ACalIndex].WorkingDays != null)
                 {
                     // A zero-length span, where start equals end, is rejected and returns false
                     // with nothing changed.
@@ -408,16 +408,16 @@ namespace GanttPlugin
                         // An AHourItem at or past the end of the day's span list appends a new
                         // span instead of landing at that index. With 2 spans, AHourItem 5 adds
                         // the third span at index 2.
-                        if (AHourItem >= ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))).Count)
+                        if (AHourItem >= AGanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Count)
                         {
                             lWWorkingHour = new WorkingHour(AStartHour, AEndHour);
-                            ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))).Add(lWWorkingHour);
+                            AGanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Add(lWWorkingHour);
                             return true;
                         }
                         else if (AHourItem >= 0)
                         {
-                            ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)))[AHourItem].StartHour = AStartHour;
-                            ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)))[AHourItem].EndHour = AEndHour;
+                            AGanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))[AHourItem].StartHour = AStartHour;
+                            AGanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))[AHourItem].EndHour = AEndHour;
                             return true;
                         }
                     }
@@ -429,16 +429,16 @@ namespace GanttPlugin
                 // index at or past Count appends, and a negative index returns false.
                 if (AStartHour != AEndHour)
                 {
-                    if (AHourItem >= ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))).Count)
+                    if (AHourItem >= AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Count)
                     {
                         lWWorkingHour = new WorkingHour(AStartHour, AEndHour);
-                        ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))).Add(lWWorkingHour);
+                        AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Add(lWWorkingHour);
                         return true;
                     }
                     else if (AHourItem >= 0)
                     {
-                        ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)))[AHourItem].StartHour = AStartHour;
-                        ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.WorkingHour>)AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)))[AHourItem].EndHour = AEndHour;
+                        AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))[AHourItem].StartHour = AStartHour;
+                        AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek))[AHourItem].EndHour = AEndHour;
                         return true;
                     }
                 }
@@ -483,7 +483,7 @@ namespace GanttPlugin
         /// </summary>
         public void SetTaskCalendar(string ATaskKey, int ACalIndex)
         {
-            if ((ACalIndex >= 0) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList).Count))
+            if ((ACalIndex >= 0) && (ACalIndex < GanttD.CalendarList.Count) && (ACalIndex < GanttDMoney.CalendarList.Count))
             {
                 KS.Gantt.GanttItem lGanttItem = GetItemByID(GanttD, ATaskKey);
                 KS.Gantt.GanttItem lGanttItemMoney = GetItemByID(GanttDMoney, ATaskKey);
@@ -491,8 +491,8 @@ namespace GanttPlugin
                 {
                     if ((lGanttItem is KS.Gantt.TaskItem) && (lGanttItemMoney is KS.Gantt.TaskItem))
                     {
-                        (lGanttItem as TaskItem).CalendarKey = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[ACalIndex].Key;
-                        (lGanttItemMoney as TaskItem).CalendarKey = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList)[ACalIndex].Key;
+                        (lGanttItem as TaskItem).CalendarKey = GanttD.CalendarList[ACalIndex].Key;
+                        (lGanttItemMoney as TaskItem).CalendarKey = GanttDMoney.CalendarList[ACalIndex].Key;
                     }
                 }
             }
@@ -517,22 +517,22 @@ namespace GanttPlugin
                     // -1 marks "not found"; the loop stops at the first exact, case-sensitive
                     // match.
                     int lCalIndex = -1;
-                    for (int lIndex = 0; lIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count; lIndex++) 
+                    for (int lIndex = 0; lIndex < GanttD.CalendarList.Count; lIndex++) 
                     {
-                        if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[lIndex].Text.Equals(ACalendarName, StringComparison.Ordinal))
+                        if (GanttD.CalendarList[lIndex].Text.Equals(ACalendarName, StringComparison.Ordinal))
                         {
                             lCalIndex = lIndex;
                             break;
                         }
                     }
 
-                    if ((lCalIndex != -1) && (lCalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count) && (lCalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList).Count))
+                    if ((lCalIndex != -1) && (lCalIndex < GanttD.CalendarList.Count) && (lCalIndex < GanttDMoney.CalendarList.Count))
                     {
-                        lTaskItem.CalendarKey = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[lCalIndex].Key;
-                        lTaskItemMoney.CalendarKey = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList)[lCalIndex].Key;
+                        lTaskItem.CalendarKey = GanttD.CalendarList[lCalIndex].Key;
+                        lTaskItemMoney.CalendarKey = GanttDMoney.CalendarList[lCalIndex].Key;
 
-                        (lTaskItem as KS.Gantt.BaseItemTextProperties).SetProperty("Calendar", lCalIndex.ToString());
-                        (lTaskItemMoney as KS.Gantt.BaseItemTextProperties).SetProperty("Calendar", lCalIndex.ToString());
+                        lTaskItem.SetProperty("Calendar", lCalIndex.ToString());
+                        lTaskItemMoney.SetProperty("Calendar", lCalIndex.ToString());
                     }
                 }
             }
@@ -589,20 +589,20 @@ namespace GanttPlugin
             if (lResource != null)
             {
                 int lCalIndex = -1;
-                for (int lIndex = 0; lIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count; lIndex++)
+                for (int lIndex = 0; lIndex < GanttD.CalendarList.Count; lIndex++)
                 {
-                    if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[lIndex].Text.Equals(ACalendarName, StringComparison.Ordinal))
+                    if (GanttD.CalendarList[lIndex].Text.Equals(ACalendarName, StringComparison.Ordinal))
                     {
                         lCalIndex = lIndex;
                         break;
                     }
                 }
 
-                if ((lCalIndex != -1) && (lCalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList).Count) && (lCalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList).Count))
+                if ((lCalIndex != -1) && (lCalIndex < GanttD.CalendarList.Count) && (lCalIndex < GanttDMoney.CalendarList.Count))
                 {
-                    lResource.CalendarKey = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttD.CalendarList)[lCalIndex].Key;
+                    lResource.CalendarKey = GanttD.CalendarList[lCalIndex].Key;
 
-                    (lResource as KS.Gantt.BaseItemTextProperties).SetProperty("Calendar", lCalIndex.ToString());
+                    lResource.SetProperty("Calendar", lCalIndex.ToString());
 
                     RefreshResource(lResource);
 
@@ -620,20 +620,20 @@ namespace GanttPlugin
             if (lResource != null)
             {
                 int lCalIndex = -1;
-                for (int lIndex = 0; lIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList).Count; lIndex++)
+                for (int lIndex = 0; lIndex < GanttDMoney.CalendarList.Count; lIndex++)
                 {
-                    if (((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList)[lIndex].Text.Equals(ACalendarName, StringComparison.Ordinal))
+                    if (GanttDMoney.CalendarList[lIndex].Text.Equals(ACalendarName, StringComparison.Ordinal))
                     {
                         lCalIndex = lIndex;
                         break;
                     }
                 }
 
-                if ((lCalIndex != -1) && (lCalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList).Count) && (lCalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList).Count))
+                if ((lCalIndex != -1) && (lCalIndex < GanttDMoney.CalendarList.Count) && (lCalIndex < GanttDMoney.CalendarList.Count))
                 {
-                    lResource.CalendarKey = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)GanttDMoney.CalendarList)[lCalIndex].Key;
+                    lResource.CalendarKey = GanttDMoney.CalendarList[lCalIndex].Key;
 
-                    (lResource as KS.Gantt.BaseItemTextProperties).SetProperty("Calendar", lCalIndex.ToString());
+                    lResource.SetProperty("Calendar", lCalIndex.ToString());
 
                     RefreshResource(lResource);
 
@@ -677,9 +677,9 @@ namespace GanttPlugin
             KS.Gantt.ResourceItem lResource = GetResourceByID(AGanttD, AResourceKey);
             if (lResource != null)
             {
-                if ((ACalIndex >= 0) && (ACalIndex < ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList).Count))
+                if ((ACalIndex >= 0) && (ACalIndex < AGanttD.CalendarList.Count))
                 {
-                    lResource.CalendarKey = ((System.Collections.ObjectModel.Collection<KS.Gantt.Calendars.Calendar>)AGanttD.CalendarList)[ACalIndex].Key;
+                    lResource.CalendarKey = AGanttD.CalendarList[ACalIndex].Key;
                 }
             }
         }

@@ -91,8 +91,8 @@ namespace GanttPlugin
                 {
                     ri.AssignedTasks[i].RemoveResource(ri, true);
                 }
-                ((GroupItem)ri).Collapse();
-                ((GroupItem)ri).Expand();
+                ri.Collapse();
+                ri.Expand();
             }
         }
 
@@ -164,9 +164,9 @@ namespace GanttPlugin
             GanttItem gi = GetItemByID(GanttD, ATaskToKey);
             if (gi != null)
             {
-                if ((gi as TaskItem) is TaskItem)
+                if (gi is TaskItem)
                 {
-                    return ((gi as TaskItem) as TaskItem).Dependencies.Count;
+                    return (gi as TaskItem).Dependencies.Count;
                 }
             }
             return 0;
@@ -185,11 +185,11 @@ namespace GanttPlugin
                 {
                     if ((AIndex < ((gi as TaskItem).Dependencies.Count)) && (AIndex >= 0))
                     {
-                        ARelationType = GetTaskRelationInt(((gi as TaskItem).Dependencies[AIndex] as TaskRelation).TaskRelationType, false);
-                        if (((((gi as TaskItem).Dependencies[AIndex] as TaskRelation).Task as TaskItem)).GetProperty("ind") != null)
+                        ARelationType = GetTaskRelationInt((gi as TaskItem).Dependencies[AIndex].TaskRelationType, false);
+                        if ((gi as TaskItem).Dependencies[AIndex].Task.GetProperty("ind") != null)
                         {
-                            ATaskFrom = (((((gi as TaskItem).Dependencies[AIndex] as TaskRelation).Task as TaskItem))).GetProperty("ind").ToString();
-                            ASoft = ((gi as TaskItem).Dependencies[AIndex] as TaskRelation).TaskRelationMode == TaskRelationModes.Soft;
+                            ATaskFrom = (gi as TaskItem).Dependencies[AIndex].Task.GetProperty("ind").ToString();
+                            ASoft = (gi as TaskItem).Dependencies[AIndex].TaskRelationMode == TaskRelationModes.Soft;
                             return true;
                         }
                     }
@@ -430,12 +430,12 @@ namespace GanttPlugin
                     // Scales the overrun to pixels: width times overrun days over bar duration, so
                     // a 100 px bar spanning 10 days with a 2-day overrun gives N = 100 / (10 / 2)
                     // = 20 px.
-                    N = ((double)r.Width) / ((e.Item.EndDate.ToOADate() - e.Item.StartDate.ToOADate()) / z);
+                    N = r.Width / ((e.Item.EndDate.ToOADate() - e.Item.StartDate.ToOADate()) / z);
                     // Adding 0.5 before truncating rounds a positive N to the nearest pixel.
                     int p = (int)System.Math.Truncate(N + 0.5);
                     // The overdue strip is taken from the right end of the bar, covering its last
                     // p pixels.
-                    r.X = r.X + ((int)r.Width) - p;
+                    r.X = r.X + r.Width - p;
                     // Width is measured from the moved left edge to the bar's original right edge,
                     // so the strip never goes past the bar's end.
                     r.Width = e.Item.Bounds.Right - r.Left;

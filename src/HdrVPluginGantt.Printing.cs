@@ -181,7 +181,7 @@ namespace GanttPlugin
                 // This widens the span so the requested range fills the width less 100 px. For
                 // example, a width of 1100 gives a zoom of 1100/1000 = 1.1, so a 30-day range ends
                 // 33 days after the start.
-                double AZoom = (double)AGanttD.Width / (double)(AGanttD.Width - 100);
+                double AZoom = (double)AGanttD.Width / (AGanttD.Width - 100);
                 DateTime AED1 = new DateTime();
                 AED1 = DateTime.FromOADate(ASD.ToOADate() + (AED.ToOADate() - ASD.ToOADate()) * AZoom);
                 AGanttD.EndDate = AED1;
