@@ -299,8 +299,6 @@ namespace GanttPlugin
         /// </summary>
         private bool SetWorkDayInCalendarG(KS.Gantt.Gantt AGanttD, int ACalIndex, int ADayOfWeek, bool AIs)
         {
-            WorkingHour lWWorkingHour;
-
             if ((ACalIndex >= 0) && (ACalIndex < AGanttD.CalendarList.Count))
             {
                 if (AGanttD.CalendarList[ACalIndex].WorkingDays != null)
@@ -313,8 +311,7 @@ namespace GanttPlugin
                     if (AIs)
                         if (!AGanttD.CalendarList[ACalIndex].WorkingDays.IsWorkingDay(GetDayOfWeekFromInt(ADayOfWeek)))
                         {
-                            lWWorkingHour = new WorkingHour(0, 24);
-                            AGanttD.CalendarList[ACalIndex].WorkingDays.AddWorkingHour(GetDayOfWeekFromInt(ADayOfWeek), lWWorkingHour);
+                            AGanttD.CalendarList[ACalIndex].WorkingDays.AddWorkingHour(GetDayOfWeekFromInt(ADayOfWeek), new WorkingHour(0, 24));
                         }
 
                     return true;
@@ -328,8 +325,7 @@ namespace GanttPlugin
                 if (AIs)
                     if (!AGanttD.DefaultCalendar.WorkingDays.IsWorkingDay(GetDayOfWeekFromInt(ADayOfWeek)))
                     {
-                        lWWorkingHour = new WorkingHour(0, 24);
-                        AGanttD.DefaultCalendar.WorkingDays.AddWorkingHour(GetDayOfWeekFromInt(ADayOfWeek), lWWorkingHour);
+                        AGanttD.DefaultCalendar.WorkingDays.AddWorkingHour(GetDayOfWeekFromInt(ADayOfWeek), new WorkingHour(0, 24));
                     }
 
                 return true;
@@ -395,8 +391,6 @@ namespace GanttPlugin
         /// </summary>
         private bool SetWorkingHourInDayOfCalendarG(KS.Gantt.Gantt AGanttD, int ACalIndex, int ADayOfWeek, int AHourItem, double AStartHour, double AEndHour)
         {
-            WorkingHour lWWorkingHour;
-
             if ((ACalIndex >= 0) && (ACalIndex < AGanttD.CalendarList.Count))
             {
                 if (AGanttD.CalendarList[ACalIndex].WorkingDays != null)
@@ -410,8 +404,7 @@ namespace GanttPlugin
                         // the third span at index 2.
                         if (AHourItem >= AGanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Count)
                         {
-                            lWWorkingHour = new WorkingHour(AStartHour, AEndHour);
-                            AGanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Add(lWWorkingHour);
+                            AGanttD.CalendarList[ACalIndex].WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Add(new WorkingHour(AStartHour, AEndHour));
                             return true;
                         }
                         else if (AHourItem >= 0)
@@ -431,8 +424,7 @@ namespace GanttPlugin
                 {
                     if (AHourItem >= AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Count)
                     {
-                        lWWorkingHour = new WorkingHour(AStartHour, AEndHour);
-                        AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Add(lWWorkingHour);
+                        AGanttD.DefaultCalendar.WorkingDays.WorkingHours(GetDayOfWeekFromInt(ADayOfWeek)).Add(new WorkingHour(AStartHour, AEndHour));
                         return true;
                     }
                     else if (AHourItem >= 0)

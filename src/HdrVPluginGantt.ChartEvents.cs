@@ -281,7 +281,6 @@ namespace GanttPlugin
         {
             GanttItem GiBelowPointer = null;
             int RIBelowPointer = AGanttDG.RowIndexFromPoint(AY);
-            int CIBelowPonter = AGanttDG.ColumnIndexFromPoint(AX);
             if (RIBelowPointer >= 0)
                 GiBelowPointer = AGantt.ItemByRowIndex(RIBelowPointer);
             GanttDataColumn gcPointed = AGanttDG.ColumnFromPoint(AX);

@@ -633,9 +633,8 @@ namespace GanttPlugin
             {
                 // The value is stored as a boxed bool, which matches the cast in
                 // GetItemPropertyBoolean.
-                bool FV = AValue;
-                FGItem.SetProperty(APropertyKey, FV);
-                FGItemM.SetProperty(APropertyKey, FV);
+                FGItem.SetProperty(APropertyKey, AValue);
+                FGItemM.SetProperty(APropertyKey, AValue);
             }
         }
 

@@ -123,8 +123,7 @@ namespace GanttPlugin
                 AGanttD = GanttDMoney;
                 AGanttDG = GanttDGMoney;
             }
-            Bitmap ABitmap = null;
-            ABitmap = new Bitmap(APrintArea.Width, APrintArea.Height);
+            Bitmap ABitmap = new Bitmap(APrintArea.Width, APrintArea.Height);
             // The table is drawn first at the left, and the diagram is placed right after it at x
             // = table width.
             AGanttDG.DrawToBitmap(ABitmap, new Rectangle(0, 0, AGanttDG.Width, AGanttDG.Height));
@@ -182,8 +181,7 @@ namespace GanttPlugin
                 // example, a width of 1100 gives a zoom of 1100/1000 = 1.1, so a 30-day range ends
                 // 33 days after the start.
                 double AZoom = (double)AGanttD.Width / (AGanttD.Width - 100);
-                DateTime AED1 = new DateTime();
-                AED1 = DateTime.FromOADate(ASD.ToOADate() + (AED.ToOADate() - ASD.ToOADate()) * AZoom);
+                DateTime AED1 = DateTime.FromOADate(ASD.ToOADate() + (AED.ToOADate() - ASD.ToOADate()) * AZoom);
                 AGanttD.EndDate = AED1;
                 // This compares the end date the control actually kept with the one requested.
                 if (AED1.ToOADate() == AGanttD.EndDate.ToOADate())
@@ -231,8 +229,7 @@ namespace GanttPlugin
                 // repeating forever.
                 if (ADT.ToOADate() == AGanttD.StartDate.ToOADate())
                 {
-                    DateTime AED = AGI.EndDate;
-                    AED = AED.AddDays(1);
+                    DateTime AED = AGI.EndDate.AddDays(1);
                     AGanttD.StartDate = DateTime.FromOADate(AED.ToOADate() - ADays);
                     AGanttD.EndDate = AED;
                     AGanttD.Refresh();
@@ -533,10 +530,9 @@ namespace GanttPlugin
         }
         private void RestoreCoordBeforePrint()
         {
-            EventArgs AE = new EventArgs();
             // This rebuilds the normal split layout before the saved dates and offsets are
             // applied.
-            panelSplitter_LocationChanged(this, AE);
+            panelSplitter_LocationChanged(this, new EventArgs());
             Gantt AGanttD = GanttD;
             GanttDataGrid AGanttDG = GanttDG;
             if (GanttDMoney.Visible)

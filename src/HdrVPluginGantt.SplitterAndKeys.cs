@@ -381,10 +381,8 @@ namespace GanttPlugin
             item.Text = AResourceName;
             // Host dates arrive as OLE Automation doubles, counted in days from 30 Dec 1899. For
             // example, 1.5 is noon on 31 Dec 1899.
-            DateTime aStartDate = DateTime.FromOADate(AStartDate);
-            DateTime aEndDate = DateTime.FromOADate(AEndDate);
-            item.EndDate = aEndDate;
-            item.StartDate = aStartDate;
+            item.EndDate = DateTime.FromOADate(AEndDate);
+            item.StartDate = DateTime.FromOADate(AStartDate);
             GanttDMoney.AddResource(item);
         }
 
@@ -671,13 +669,6 @@ namespace GanttPlugin
         }
         public void PrintGanttPreview()
         {
-            Gantt DrawGantt = null;
-            if (GanttDMoney.Visible)
-                DrawGantt = GanttDMoney;
-            else
-            {
-                DrawGantt = GanttD;
-            }
             // Both flags are set before the modal preview opens. ShowDialog blocks until the
             // preview closes, so m_PreviewOpened is true only while the preview is shown.
             m_FirstPrint = true;

@@ -131,8 +131,7 @@ namespace GanttPlugin
                 else
                 if (Task.GetProperty(APropertyKey) != null)
                 {
-                    var date = (DateTime)Task.GetProperty(APropertyKey);
-                    return date.ToOADate();
+                    return ((DateTime)Task.GetProperty(APropertyKey)).ToOADate();
                 }
             }
             return 0;
@@ -158,8 +157,7 @@ namespace GanttPlugin
                     else
                     if (Task.GetProperty(APropertyKey) != null)
                     {
-                        var date = (DateTime)Task.GetProperty(APropertyKey);
-                        return date.ToOADate();
+                        return ((DateTime)Task.GetProperty(APropertyKey)).ToOADate();
                     }
                 }
             }
@@ -409,13 +407,11 @@ namespace GanttPlugin
             }
             if (ColDG != null)
             {
-                var newValue = new ValueListItem(AName, AObject);
-                ColDG.ValueList.Add(newValue);
+                ColDG.ValueList.Add(new ValueListItem(AName, AObject));
             }
             if (ColDGMoney != null)
             {
-                var newValue = new ValueListItem(AName, AObject);
-                ColDGMoney.ValueList.Add(newValue);
+                ColDGMoney.ValueList.Add(new ValueListItem(AName, AObject));
             }
         }
 
@@ -839,10 +835,8 @@ namespace GanttPlugin
             var _ResourceD = new ResourceItem();
             _ResourceD.SetProperty("ind", AKey);
             _ResourceD.Text = AResourceName;
-            var ds = DateTime.FromOADate(AStartDate);
-            var de = DateTime.FromOADate(AEndDate);
-            _ResourceD.EndDate = de;
-            _ResourceD.StartDate = ds;
+            _ResourceD.EndDate = DateTime.FromOADate(AEndDate);
+            _ResourceD.StartDate = DateTime.FromOADate(AStartDate);
             GanttD.AddResource(_ResourceD);
         }
 
