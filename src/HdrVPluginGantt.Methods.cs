@@ -528,32 +528,17 @@ namespace GanttPlugin
 
         private void GanttDG_ItemUpdated(object sender, GanttItemEventArgs e)
         {
-            string FKC;
             if (m_InterfaceEvents != null)
                 if (e.Item != null)
                 {
-                    FKC = "";
-                    // Both branches pick the column being edited; FKC stays empty only when
-                    // m_EditColumn is empty.
-                    if (GanttD.ViewMode == Gantt.ViewModes.Gantt)
-                    {
-                        FKC = m_EditColumn;
-
-                        
-                    }
-                    else
-                    {
-                        FKC = m_EditColumn;
-                    }
-
                     //Синхронизируем расчеты денежной диаграммы с данными финансовой диаграммы
                     if (e.Item.GetProperty("ind") != null) //Только для объектов планирования
                     {
                         // Synchronization runs before the host is notified, so a handler that
                         // reads values back already sees both diagrams updated.
-                        SynchronizeMoneyDiagram(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), FKC);
+                        SynchronizeMoneyDiagram(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn);
 
-                        m_InterfaceEvents.OnItemUpdated(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), FKC);
+                        m_InterfaceEvents.OnItemUpdated(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn);
                     }
                 }
         }

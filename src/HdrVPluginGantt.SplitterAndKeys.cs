@@ -410,21 +410,12 @@ namespace GanttPlugin
         {
             if (m_InterfaceEvents != null && e.Item != null)
             {
-                string currentColumn = "";
-                if (GanttDMoney.ViewMode == Gantt.ViewModes.GanttViewMode)
-                {
-                    currentColumn = m_EditColumn;
-                }
-                else
-                {
-                    currentColumn = m_EditColumn;
-                }
                 if (e.Item.GetProperty("ind") != null)
                 {
                     // The host decides cancellation and receives the editor's text, or an empty
                     // string when there is no edit control. Items without a key are always
                     // cancelled below.
-                    if (GanttDGMoney.EditControl == null) e.Cancel = m_InterfaceEvents.OnItemUpdating(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), currentColumn, ""); else e.Cancel = m_InterfaceEvents.OnItemUpdating(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), currentColumn, GanttDGMoney.EditControl.Text);
+                    if (GanttDGMoney.EditControl == null) e.Cancel = m_InterfaceEvents.OnItemUpdating(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn, ""); else e.Cancel = m_InterfaceEvents.OnItemUpdating(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn, GanttDGMoney.EditControl.Text);
                     return;
                 }
             }
@@ -435,21 +426,12 @@ namespace GanttPlugin
         {
             if (m_InterfaceEvents != null && e.Item != null)
             {
-                string currentColumn = "";
-                if (GanttDMoney.ViewMode == Gantt.ViewModes.GanttViewMode)
-                {
-                    currentColumn = m_EditColumn;
-                }
-                else
-                {
-                    currentColumn = m_EditColumn;
-                }
                 if (e.Item.GetProperty("ind") != null)
                 {
                     // The money diagram is synchronised before the host is notified, so the host
                     // sees the updated state.
-                    SynchronizeMoneyDiagram(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), currentColumn);
-                    m_InterfaceEvents.OnItemUpdated(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), currentColumn);
+                    SynchronizeMoneyDiagram(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn);
+                    m_InterfaceEvents.OnItemUpdated(e.Item.GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn);
                 }
             }
         }

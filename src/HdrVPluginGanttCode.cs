@@ -377,21 +377,13 @@ namespace GanttPlugin
 		/// </summary>
 		private void GanttDG_UpdatingItem(object sender, KS.Gantt.GanttItemCancelEventArgs e)
 		{
-			string S;
 			if ((m_InterfaceEvents != null) && (e.Item != null))
 			{
-				S = "";
-				if (GanttD.ViewMode == KS.Gantt.Gantt.ViewModes.Gantt)
-				{
-					S = m_EditColumn;
-				}
-				else
-					S = m_EditColumn;
 				if ((e.Item).GetProperty("ind") != null)
 				{
 					if (GanttDG.EditControl == null)
-						e.Cancel = m_InterfaceEvents.OnItemUpdating((e.Item).GetProperty("ind").ToString(), GetGanttItemType(e.Item), S, ""); else
-						e.Cancel = m_InterfaceEvents.OnItemUpdating((e.Item).GetProperty("ind").ToString(), GetGanttItemType(e.Item), S, GanttDG.EditControl.Text);
+						e.Cancel = m_InterfaceEvents.OnItemUpdating((e.Item).GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn, ""); else
+						e.Cancel = m_InterfaceEvents.OnItemUpdating((e.Item).GetProperty("ind").ToString(), GetGanttItemType(e.Item), m_EditColumn, GanttDG.EditControl.Text);
 					return;
 				}
 			}
