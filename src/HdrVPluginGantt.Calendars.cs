@@ -55,7 +55,7 @@ namespace GanttPlugin
         }
 
         /// <summary>
-        /// Returns the "ind" property of the first FinishToStart dependency of the task that
+        /// Returns the "ind" property of the first Finish_to_Start dependency of the task that
         /// carries one. Returns "" when the key is not a task or nothing matches.
         /// </summary>
         public string GetTaskPrev(string AKey)
@@ -71,7 +71,7 @@ namespace GanttPlugin
                     {
                         foreach (TaskRelation lTR in lTaskItem.Dependencies)
                         {
-                            if (lTR.TaskRelationType == TaskRelationTypes.FinishToStart)
+                            if (lTR.TaskRelationType == TaskRelationTypes.Finish_to_Start)
                             {
                                 if (lTR.Task != null)
                                 {
@@ -90,7 +90,7 @@ namespace GanttPlugin
                         {
                             foreach (TaskRelation lTR in lTask.Dependencies)
                             {
-                                if (lTR.TaskRelationType == TaskRelationTypes.StartToStart)
+                                if (lTR.TaskRelationType == TaskRelationTypes.Start_to_Start)
                                 {
                                     if (lTR.Task != null)
                                     {
@@ -108,7 +108,7 @@ namespace GanttPlugin
         }
 
         /// <summary>
-        /// Uses the same scan as GetTaskPrev with the relation types swapped: StartToStart is
+        /// Uses the same scan as GetTaskPrev with the relation types swapped: Start_to_Start is
         /// checked first on the task's own dependencies.
         /// </summary>
         public string GetTaskNext(string AKey)
@@ -123,7 +123,7 @@ namespace GanttPlugin
                     {
                         foreach (TaskRelation lTR in lTaskItem.Dependencies)
                         {
-                            if (lTR.TaskRelationType == TaskRelationTypes.StartToStart)
+                            if (lTR.TaskRelationType == TaskRelationTypes.Start_to_Start)
                             {
                                 if (lTR.Task != null)
                                 {
@@ -140,7 +140,7 @@ namespace GanttPlugin
                         {
                             foreach (TaskRelation lTR in lTask.Dependencies)
                             {
-                                if (lTR.TaskRelationType == TaskRelationTypes.FinishToStart)
+                                if (lTR.TaskRelationType == TaskRelationTypes.Finish_to_Start)
                                 {
                                     if (lTR.Task != null)
                                     {

@@ -164,7 +164,7 @@ namespace GanttPlugin
             if (AGanttD.RowHeight != 0) pageCount = (AGanttD.Height - AGanttD.HeaderManager.Height) / AGanttD.RowHeight;
             // The column set follows the chart's view mode, so Left/Right and EnsureColumnVisible
             // work on the columns currently shown.
-            if (AGanttD.ViewMode == Gantt.ViewModes.GanttViewMode)
+            if (AGanttD.ViewMode == Gantt.ViewModes.Gantt)
                 col = AGanttDG.TaskColumns;
             else
                 col = AGanttDG.ResourceColumns;
@@ -347,7 +347,7 @@ namespace GanttPlugin
             {
                 if (GanttDMoney.SelectedItems[i] != null)
                 {
-                    if (GanttDMoney.SelectedItems[i].GetProperty("ind") != null && GanttDMoney.SelectedItems[i].ItemType == GanttItemType.TaskItem)
+                    if (GanttDMoney.SelectedItems[i].GetProperty("ind") != null && GanttDMoney.SelectedItems[i].ItemType == GanttItemType.Task)
                     {
                         item = GetItemByID(GanttD, GanttDMoney.SelectedItems[i].GetProperty("ind").ToString());
                         if (item != null)

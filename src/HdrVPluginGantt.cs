@@ -724,16 +724,16 @@ namespace GanttPlugin
         }
 
         /// <summary>
-        /// Returns 1 for the schedule day view and 2 for the schedule grid. Any cost view gives 3,
-        /// including the day view set with 9500. Other schedule view modes report 1.
+        /// Returns 1 for the schedule Gantt view and 2 for its resource view. Any cost view gives
+        /// 3, including the Gantt view set with 9500. Other schedule view modes report 1.
         /// </summary>
         public int GetViewMode()
         {
             if (GanttD.Visible)
             {
-                if (GanttD.ViewMode == Gantt.ViewModes.Day)
+                if (GanttD.ViewMode == Gantt.ViewModes.Gantt)
                     return 1;
-                if (GanttD.ViewMode == Gantt.ViewModes.Grid)
+                if (GanttD.ViewMode == Gantt.ViewModes.Resources)
                     return 2;
             }
             else
@@ -744,19 +744,19 @@ namespace GanttPlugin
         /// <summary>
         /// Each branch acts only when the target view is not already shown, so repeating a call
         /// does not re-filter or reset the selection. Values other than 1, 2, 3 and 9500 are
-        /// ignored. 3 is the cost chart as a grid, and 9500 is the cost chart in day view.
+        /// ignored. 3 is the cost chart's resource view, and 9500 its Gantt view.
         /// </summary>
         public void SetViewMode(int AViewMode)
         {
             switch (AViewMode)
             {
                 case 1:
-                    if ((!GanttD.Visible) || (GanttD.ViewMode != Gantt.ViewModes.Day))
+                    if ((!GanttD.Visible) || (GanttD.ViewMode != Gantt.ViewModes.Gantt))
                     {
 
-                        GanttD.ViewMode = Gantt.ViewModes.Day;
+                        GanttD.ViewMode = Gantt.ViewModes.Gantt;
                         panelFilterText.Visible = true;
-                        // Switching back to the day view applies the current filter text again and
+                        // Switching back to the Gantt view applies the current filter text again and
                         // selects the first row.
                         FindByText(tbFindText.Text);
                         SelectItemDGRow(0);
@@ -774,15 +774,15 @@ namespace GanttPlugin
                     }
                     break;
                 case 2:
-                    if ((!GanttD.Visible) || (GanttD.ViewMode != Gantt.ViewModes.Grid))
+                    if ((!GanttD.Visible) || (GanttD.ViewMode != Gantt.ViewModes.Resources))
                     {
                         {
                             panelFilterText.Visible = false;
                         }
 
-                        // The filter panel is hidden in grid mode, so every task and resource is
-                        // made visible. Without this, rows hidden by an earlier filter would stay
-                        // hidden with no way to clear them.
+                        // The filter panel is hidden in the resource view, so every task and
+                        // resource is made visible. Without this, rows hidden by an earlier filter
+                        // would stay hidden with no way to clear them.
                         for (int i = 0; i < GanttD.Tasks.Count; i++)
                         {
                             GanttD.Tasks[i].Visible = true;
@@ -791,7 +791,7 @@ namespace GanttPlugin
                         {
                             GanttD.Resources[i].Visible = true;
                         }
-                        GanttD.ViewMode = Gantt.ViewModes.Grid;
+                        GanttD.ViewMode = Gantt.ViewModes.Resources;
                         GanttDMoney.Visible = false;
                         GanttDGMoney.Visible = false;
                         GanttD.Visible = true;
@@ -800,7 +800,7 @@ namespace GanttPlugin
                     break;
                 case 3:
                     if ((!GanttDMoney.Visible) || (!GanttDGMoney.Visible) ||
-                        (GanttDMoney.ViewMode != Gantt.ViewModes.Grid))
+                        (GanttDMoney.ViewMode != Gantt.ViewModes.Resources))
                     {
 
                         GanttDMoney.Visible = true;
@@ -808,19 +808,19 @@ namespace GanttPlugin
                         GanttD.Visible = false;
                         GanttDG.Visible = false;
                         panelFilterText.Visible = false;
-                        GanttDMoney.ViewMode = Gantt.ViewModes.Grid;
+                        GanttDMoney.ViewMode = Gantt.ViewModes.Resources;
                     }
                     break;
                 case 9500:
                     if ((!GanttDMoney.Visible) || (!GanttDGMoney.Visible) ||
-                        (GanttDMoney.ViewMode != Gantt.ViewModes.Day))
+                        (GanttDMoney.ViewMode != Gantt.ViewModes.Gantt))
                     {
                         GanttDMoney.Visible = true;
                         GanttDGMoney.Visible = true;
                         GanttD.Visible = false;
                         GanttDG.Visible = false;
                         panelFilterText.Visible = false;
-                        GanttDMoney.ViewMode = Gantt.ViewModes.Day;
+                        GanttDMoney.ViewMode = Gantt.ViewModes.Gantt;
                     }
                     break;
             }

@@ -66,7 +66,7 @@ namespace GanttPlugin
 			AGanttD.WeekendFormatStyle.BackgroundStyle.ColorEffect = Color.LightCyan;
 			AGanttD.DefaultDurationType = KS.Gantt.TaskItem.DurationTypes.WorkingHours;
 			AGanttD.DefaultTaskType = KS.Gantt.TaskItem.TaskTypes.Normal;
-			AGanttD.Granularity = KS.Gantt.Granularities.Days;
+			AGanttD.Granularity = KS.Gantt.Granularities.Day;
 			AGanttD.ResourceViewFilter = KS.Gantt.Gantt.ResourceViewFilters.DisplayGantt;
 			AGanttD.GridLines = false;
 			AGanttD.ItemTextDisplay = KS.Gantt.Gantt.ItemTextDisplayModes.Right;

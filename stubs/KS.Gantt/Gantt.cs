@@ -26,9 +26,9 @@ namespace KS.Gantt
         public delegate void AfterDrawItemEventHandler(object sender, GanttItemDrawEventArgs e);
 
         /// <summary>
-        /// The task chart and the resource chart, each under its other names.
+        /// The task chart and the resource chart.
         /// </summary>
-        public enum ViewModes { Gantt, Resources, Day = Gantt, GanttViewMode = Gantt, Grid = Resources }
+        public enum ViewModes { Gantt, Resources }
         public enum ResourceViewFilters { DisplayGantt }
         public enum ItemTextDisplayModes { None, Right }
 

@@ -12,16 +12,12 @@ using Calendar = KS.Gantt.Calendars.Calendar;
 
 namespace KS.Gantt
 {
-    public enum GanttItemType { Task, Group, Milestone, ResourceItem, TaskItem = Task }
-    public enum Granularities { Day, Days = Day }
+    public enum GanttItemType { Task, Group, Milestone, ResourceItem }
+    public enum Granularities { Day }
     public enum DateRules { StartDateFlexible }
     public enum ResourceTypes { Labor, Cost, Material, Units }
     public enum TaskRelationModes { Hard, Soft }
-    public enum TaskRelationTypes
-    {
-        Finish_to_Start, Start_to_Start, Finish_to_Finish, Start_to_Finish,
-        FinishToStart = Finish_to_Start, StartToStart = Start_to_Start
-    }
+    public enum TaskRelationTypes { Finish_to_Start, Start_to_Start, Finish_to_Finish, Start_to_Finish }
 
     /// <summary>
     /// A keyed store of values; a missing key reads as null.
