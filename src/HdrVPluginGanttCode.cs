@@ -294,22 +294,6 @@ namespace GanttPlugin
 			GanttDMoney.ResumeItemLayout();
 		}
 
-		/// <summary>
-		/// Despite the name, these act on the cost chart. They are used to mirror task dates into
-		/// it.
-		/// </summary>
-		private void BeginUpdateTasks()
-		{
-			GanttDMoney.SuspendItemLayout();
-		}
-
-		private void EndUpdateTasks()
-		{
-			GanttDMoney.AutoMoveItems();
-			GanttDMoney.ZoomToFit();
-			GanttDMoney.ResumeItemLayout();
-		}
-
 		public void BeginUpdate()
 		{
 			GanttD.SuspendItemLayout();
@@ -410,10 +394,10 @@ namespace GanttPlugin
 						GI = GetItemByID(GanttDMoney, (GanttD.SelectedItems[i]).GetProperty("ind").ToString());
 						if (GI != null)
 						{
-							BeginUpdateTasks();
+							BeginUpdateMoney();
 							GI.StartDate = GanttD.SelectedItems[i].StartDate;
 							GI.EndDate = GanttD.SelectedItems[i].EndDate;
-							EndUpdateTasks();
+							EndUpdateMoney();
 						}
 						m_InterfaceEvents.OnItemUpdated((GanttD.SelectedItems[i]).GetProperty("ind").ToString(), GetGanttItemType(GanttD.SelectedItems[i]), "StartDate");
 						m_InterfaceEvents.OnItemUpdated((GanttD.SelectedItems[i]).GetProperty("ind").ToString(), GetGanttItemType(GanttD.SelectedItems[i]), "EndDate");
