@@ -82,6 +82,14 @@ namespace GanttPlugin.Tests
             Assert.Equal("r2", lGroup.GetProperty("recordid"));
             Assert.Equal(DateTime.FromOADate(Day0 + 2), lGroup.GetProperty("PlanedFinish"));
         }
+
+        [Fact]
+        public void PercentDoneReachesMoneyChart()
+        {
+            AddPlan();
+            Gantt.SetTaskPercentDone("1", 40);
+            Assert.Equal(0.4, ((TaskItem)Money("1")).PercentDone);
+        }
     }
 
     public class LookTests : PluginTestBase

@@ -65,6 +65,20 @@ namespace GanttPlugin.Tests
             Application.DoEvents();
             Assert.Equal(Field<Panel>("panelGantt").Width, Chart.Right);
         }
+
+        [Fact]
+        public void WarningMessageShowsAboveChart()
+        {
+            Label lWarning = Field<Label>("labelDiagramWarning");
+            int lHeight = Field<Panel>("panelGantt").Height;
+            Gantt.SetDiagramWarningMessage("Plan is late", true);
+            Assert.True(lWarning.Visible);
+            Assert.Equal("Plan is late", lWarning.Text);
+            Assert.Equal(lHeight - lWarning.Height, Chart.Height);
+            Gantt.SetDiagramWarningMessage("", false);
+            Assert.False(lWarning.Visible);
+            Assert.Equal(lHeight, Chart.Height);
+        }
     }
 
     public class TaskTests : PluginTestBase

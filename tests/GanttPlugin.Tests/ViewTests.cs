@@ -58,6 +58,17 @@ namespace GanttPlugin.Tests
             Assert.Equal("3", Gantt.GetTaskByIndex(0));
             Assert.Equal(new[] { "Review", "Build" }, TaskTests.RowTexts(Chart));
         }
+
+        [Fact]
+        public void ResourcesSortByNameAscending()
+        {
+            Gantt.AddResource("Ben", Day0, Day0 + 1, "b");
+            Gantt.AddResource("Anna", Day0, Day0 + 1, "a");
+            Gantt.AddResource("Carl", Day0, Day0 + 1, "c");
+            Gantt.SortResourcesBy(0);
+            Assert.Equal("a", Gantt.GetResourceByIndex(0));
+            Assert.Equal("c", Gantt.GetResourceByIndex(2));
+        }
     }
 
     public class ViewTests : PluginTestBase
@@ -103,6 +114,21 @@ namespace GanttPlugin.Tests
             Gantt.SetTimeInterval(4);
             Gantt.GetGanttDateRange(out lStart, out lEnd);
             Assert.Equal(DateTime.FromOADate(lStart).AddYears(1), DateTime.FromOADate(lEnd));
+        }
+
+        [Fact]
+        public void IntervalSetIsReportedOnceOnPaint()
+        {
+            AddPlan();
+            Paint(Chart);
+            Events.Events.Clear();
+            Gantt.SetTimeInterval(1);
+            Paint(Chart);
+            Paint(Chart);
+            Gantt.SetTimeInterval(0);
+            Paint(Chart);
+            Assert.Equal(new[] { "OnDateTimeIntervalChanged(1)", "OnDateTimeIntervalChanged(0)" },
+                Events.Events.FindAll(e => e.StartsWith("OnDateTimeIntervalChanged")));
         }
     }
 
