@@ -13,8 +13,6 @@ namespace GanttPlugin
     public partial class HdrVPluginGantt : RemObjects.Hydra.VisualPlugin, IGanttInterface, IHYCrossPlatformInterface
     {
 
-        #region Agregados
-
         /// <summary>
         /// Removes the item with key AKey from one chart. Removal and AutoMoveItems both run while
         /// item layout is suspended, and layout resumes only after items have been moved. An
@@ -157,7 +155,6 @@ namespace GanttPlugin
 
             return "";
         }
-        #endregion
 
 
         /// <summary>
