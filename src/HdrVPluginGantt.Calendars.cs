@@ -618,7 +618,7 @@ namespace GanttPlugin
                     }
                 }
 
-                if ((lCalIndex != -1) && (lCalIndex < GanttDMoney.CalendarList.Count) && (lCalIndex < GanttDMoney.CalendarList.Count))
+                if ((lCalIndex != -1) && (lCalIndex < GanttDMoney.CalendarList.Count))
                 {
                     lResource.CalendarKey = GanttDMoney.CalendarList[lCalIndex].Key;
 

@@ -286,8 +286,6 @@ namespace GanttPlugin
                     AGanttD.ResumeItemLayout();
                 }
             }
-            else
-                return AKey;
 
             return AKey;
         }
@@ -692,12 +690,9 @@ namespace GanttPlugin
             {
                 if (FGItem.GetProperty(APropertyKey) != null)
                 {
-                    if (FGItem.GetProperty(APropertyKey) != null)
-                    {
-                        // A stored value that is not a bool makes this cast throw
-                        // InvalidCastException; a missing property gives false.
-                        if ((bool)FGItem.GetProperty(APropertyKey)) return true;
-                    }
+                    // A stored value that is not a bool makes this cast throw
+                    // InvalidCastException; a missing property gives false.
+                    if ((bool)FGItem.GetProperty(APropertyKey)) return true;
                 }
             }
 

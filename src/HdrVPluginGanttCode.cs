@@ -79,7 +79,6 @@ namespace GanttPlugin
 			AGanttD.EndDate = DateTime.Now.AddMonths(1);
 			AGanttD.DurationSuffix = "д";
 			AGanttD.WeekPrefix = "НД";
-			AGanttD.DefaultTaskType = KS.Gantt.TaskItem.TaskTypes.Normal;
 			AGanttDG.BackColor = Color.White;
 			AGanttDG.SelectionMode = KS.Gantt.GanttDataGrid.GanttDataGridSelectionModes.ItemSelected;
 			AGanttDG.TaskColumns.Clear();
