@@ -47,7 +47,7 @@ namespace GanttPlugin
             this.GanttPrintDialog = new PrintDialog();
             this.printGanttDocument = new PrintDocument();
             this.GanttPrintPreviewDialog = new PrintPreviewDialog();
-            this.pageganttSetupDialog = new PageSetupDialog();
+            this.pageGanttSetupDialog = new PageSetupDialog();
             this.HintControl = new ToolTip(this.components);
             ((ISupportInitialize)(this.GanttD)).BeginInit();
             ((ISupportInitialize)(this.GanttDG)).BeginInit();
@@ -262,11 +262,11 @@ namespace GanttPlugin
             this.GanttPrintPreviewDialog.Visible = false;
             this.GanttPrintPreviewDialog.Load += new EventHandler(this.GanttPrintPreviewDialog_Load);
             // 
-            // pageganttSetupDialog
+            // pageGanttSetupDialog
             // 
-            this.pageganttSetupDialog.AllowPrinter = false;
-            this.pageganttSetupDialog.Document = this.printGanttDocument;
-            this.pageganttSetupDialog.EnableMetric = true;
+            this.pageGanttSetupDialog.AllowPrinter = false;
+            this.pageGanttSetupDialog.Document = this.printGanttDocument;
+            this.pageGanttSetupDialog.EnableMetric = true;
             // 
             // HintControl
             // 

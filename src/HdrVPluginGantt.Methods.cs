@@ -57,7 +57,7 @@ namespace GanttPlugin
         private Gantt GanttDMoney;
         private GanttDataGrid GanttDGMoney;
         private PrintDocument printGanttDocument;
-        private PageSetupDialog pageganttSetupDialog;
+        private PageSetupDialog pageGanttSetupDialog;
         private PictureBox pbGanttPicture;
         private PrintDialog GanttPrintDialog;
         private PrintPreviewDialog GanttPrintPreviewDialog;
@@ -236,7 +236,7 @@ namespace GanttPlugin
             // The parent key is looked up before the new task exists, so a subtask is placed under
             // an item already in this diagram; an unknown or empty parent key leaves the task at
             // top level.
-            GanttItem FG = GetItemByID(AGanttD, AParentTaskKey); //Ожидаем, что вышел запрос на создание подзадачи
+            GanttItem FParent = GetItemByID(AGanttD, AParentTaskKey); //Ожидаем, что вышел запрос на создание подзадачи
             TaskItem FT = new TaskItem();
 
             // The host passes OLE Automation dates, where whole days count from the OADate epoch
@@ -264,11 +264,11 @@ namespace GanttPlugin
             // AutoMoveItems repositions items inside the SuspendItemLayout/ResumeItemLayout pair, so
             // the layout is redrawn once.
             AGanttD.AddTask(FT);
-            if (FG != null)
+            if (FParent != null)
             {
-                if (FG is GroupItem)
+                if (FParent is GroupItem)
                 {
-                    GroupItem parentGroup = FG as GroupItem;
+                    GroupItem parentGroup = FParent as GroupItem;
                     AGanttD.SuspendItemLayout();
                     parentGroup.AddChild(FT);
                     AGanttD.AutoMoveItems();
@@ -280,7 +280,7 @@ namespace GanttPlugin
                     // A parent that is still a plain task is replaced by a group carrying its
                     // properties, including "ind", so later lookups by the parent key return the
                     // group.
-                    GroupItem FGG = ConvertTaskToGroup(AGanttD, FG as TaskItem);
+                    GroupItem FGG = ConvertTaskToGroup(AGanttD, FParent as TaskItem);
                     FGG.AddChild(FT);
                     AGanttD.AutoMoveItems();
                     AGanttD.ResumeItemLayout();
@@ -631,24 +631,24 @@ namespace GanttPlugin
             // A nested group counts as one child with its own average, not as its tasks flattened.
             // For example, tasks at 0.5 and 1.0 plus a group whose two tasks are 0 and 1 give (0.5
             // + 1.0 + 0.5) / 3 ≈ 0.667.
-            double FT = 0;
-            foreach (GanttItem FG in AGroup.ChildItems)
+            double FTotal = 0;
+            foreach (GanttItem FChild in AGroup.ChildItems)
             {
-                if (FG is TaskItem)
+                if (FChild is TaskItem)
                 {
-                    FT += (FG as TaskItem).PercentDone;
+                    FTotal += (FChild as TaskItem).PercentDone;
                 }
-                else if (FG is GroupItem)
+                else if (FChild is GroupItem)
                 {
-                    FT += GetGroupPercentDone(FG as GroupItem);
+                    FTotal += GetGroupPercentDone(FChild as GroupItem);
                 }
             }
 
             // An empty group returns 0 instead of dividing by zero.
             if (AGroup.ChildCount > 0)
-                FT /= AGroup.ChildCount;
+                FTotal /= AGroup.ChildCount;
 
-            return FT;
+            return FTotal;
         }
 
         public string GetItemPropertyText(string AKey, string APropertyKey)
@@ -701,17 +701,17 @@ namespace GanttPlugin
 
         public string GetResourcePropertyTextG(Gantt AGanttD, string AKey, string APropertyKey)
         {
-            ResourceItem TGI = GetResourceByID(AGanttD, AKey);
-            if (TGI != null && APropertyKey != null)
+            ResourceItem RI = GetResourceByID(AGanttD, AKey);
+            if (RI != null && APropertyKey != null)
             {
                 if (APropertyKey.Equals("Text", StringComparison.Ordinal))
                 {
-                    return TGI.Text;
+                    return RI.Text;
                 }
                 else
                 {
-                    if (TGI.GetProperty(APropertyKey) != null)
-                        return TGI.GetProperty(APropertyKey).ToString();
+                    if (RI.GetProperty(APropertyKey) != null)
+                        return RI.GetProperty(APropertyKey).ToString();
                 }
             }
             return "";

@@ -613,10 +613,10 @@ namespace GanttPlugin
         }
         public void ShowSetupPageSettings()
         {
-            if (pageganttSetupDialog.ShowDialog() == DialogResult.OK)
+            if (pageGanttSetupDialog.ShowDialog() == DialogResult.OK)
             {
-                GanttPrintPreviewDialog.Document.DefaultPageSettings = pageganttSetupDialog.PageSettings;
-                GanttPrintDialog.Document.DefaultPageSettings = pageganttSetupDialog.PageSettings;
+                GanttPrintPreviewDialog.Document.DefaultPageSettings = pageGanttSetupDialog.PageSettings;
+                GanttPrintDialog.Document.DefaultPageSettings = pageGanttSetupDialog.PageSettings;
             }
         }
         #endregion

@@ -832,12 +832,12 @@ namespace GanttPlugin
         /// </summary>
         public void AddResource(string AResourceName, double AStartDate, double AEndDate, string AKey)
         {
-            var _ResourceD = new ResourceItem();
-            _ResourceD.SetProperty("ind", AKey);
-            _ResourceD.Text = AResourceName;
-            _ResourceD.EndDate = DateTime.FromOADate(AEndDate);
-            _ResourceD.StartDate = DateTime.FromOADate(AStartDate);
-            GanttD.AddResource(_ResourceD);
+            var item = new ResourceItem();
+            item.SetProperty("ind", AKey);
+            item.Text = AResourceName;
+            item.EndDate = DateTime.FromOADate(AEndDate);
+            item.StartDate = DateTime.FromOADate(AStartDate);
+            GanttD.AddResource(item);
         }
 
         /// <summary>
